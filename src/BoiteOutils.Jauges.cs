@@ -1,0 +1,59 @@
+using BoiteOutils.Fenetres;
+using System.Windows.Forms;
+
+namespace BoiteOutils
+{
+    public class JaugeExterne
+    {
+        private FRM_JaugeExterne cl_Fenetre = null;
+
+        private int JAU_Maximum = 0;
+        private int JAU_Minimum = 0;
+        private int JAU_Valeur = 0;
+        private TypeAffichage JAU_TypeAffichage = TypeAffichage.POURCENTAGE;
+        private string JAU_Titre = "";
+
+        public enum TypeAffichage
+        {
+            POURCENTAGE,
+            FRACTION,
+            AUCUN
+        }
+
+        /// <summary>
+        /// Appel la constructeur de la fenêtre de jauge
+        /// </summary>
+        /// <param name="ch_V_TitreDeBase"></param>
+        /// <param name="en_V_JaugeMinimum"></param>
+        /// <param name="en_V_JaugeMaximum"></param>
+        /// <param name="cl_V_TypeAffichage"></param>
+        /// <param name="cl_V_FormParent"></param>
+        public void JAUGE_pg_Afficher(string ch_V_TitreDeBase, int en_V_JaugeMinimum = 0, int en_V_JaugeMaximum = 100, JaugeExterne.TypeAffichage cl_V_TypeAffichage = TypeAffichage.POURCENTAGE, Form cl_V_FormParent = null)
+        {
+            JAU_Titre = ch_V_TitreDeBase;
+            JAU_Valeur = en_V_JaugeMinimum;
+            JAU_Minimum = en_V_JaugeMinimum;
+            JAU_Maximum = en_V_JaugeMaximum;
+            JAU_TypeAffichage = cl_V_TypeAffichage;
+
+            // A new window is made on every call; a window opened before is not closed here.
+            cl_Fenetre = new FRM_JaugeExterne();
+            cl_Fenetre.Initialiser(JAU_Titre, JAU_Minimum, JAU_Maximum, cl_V_FormParent, cl_V_TypeAffichage);
+        }
+
+        public void JAUGE_pg_Ajouter()
+        {
+            JAU_Valeur++;
+            // This throws if JAUGE_pg_Afficher was never called; the value is not capped at the
+            // maximum.
+            cl_Fenetre.Update(JAU_Valeur);
+        }
+
+        public void JAUGE_pg_Fermer()
+        {
+            // This needs JAUGE_pg_Afficher to have been called first; the window reference is kept
+            // after the window is closed.
+            cl_Fenetre.Close();
+        }
+    }
+}

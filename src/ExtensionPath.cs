@@ -1,0 +1,27 @@
+using System;
+using System.IO;
+
+namespace BoiteOutils
+{
+	public static class ExtensionPath
+	{
+		public static string GetDirectoryNameSlash(string ch_V_Url)
+		{
+			string ch_V_Repertoire = string.Empty;
+			
+			try
+			{
+				ch_V_Repertoire = Path.GetDirectoryName( ch_V_Url );
+				// Backslashes become forward slashes, e.g. C:\a\b.txt gives C:/a. A root path
+				// yields null and throws here.
+				ch_V_Repertoire = ch_V_Repertoire.Replace(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+				
+				return ch_V_Repertoire;
+			}
+			catch ( Exception e )
+			{
+				throw new Exception( ExceptionMessage.MessageException( "Erreur lors de l'obtention du chemin d'accès distant au fichier" , e )) ;
+			}
+		}
+	}
+}

@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Xml;
+
+namespace BoiteOutils
+{
+	/// <summary>
+	/// Description of InfosToXml.
+	/// </summary>
+	public static class ExtensionMemoryStream
+	{
+		public static string GetString( this MemoryStream _T_Memoire)
+		{
+			try
+			{
+				byte[] _Brut;
+				_Brut = _T_Memoire.ToArray();
+				// ToArray copies the whole buffer whatever the current Position; the bytes are
+				// decoded with the system's ANSI code page.
+				return Encoding.Default.GetString(_Brut);
+			}
+			catch (Exception e)
+			{
+				throw new Exception("Erreur fonction GetString de ExtensionMemoryStream. | " + e.ToString());
+			}
+		}
+	}
+	
+	public static class ExtensionXmlDocument
+	{
+		public static MemoryStream GetStream( this XmlDocument XmlDoc)
+		{
+			try
+			{
+				MemoryStream _Memoire;
+				_Memoire = new MemoryStream();
+				// After Save the stream is positioned at its end; reset Position before reading
+				// from it.
+				XmlDoc.Save(_Memoire);
+				return _Memoire;
+			}
+			catch (Exception e)
+			{
+				throw new Exception("Erreur fonction GetStream de ExtensionXmlDocument. | " + e.ToString());
+			}
+		}
+
+		public static string GetString( this XmlDocument XmlDoc)
+		{
+			try
+			{
+				MemoryStream _Memoire;
+				_Memoire = new MemoryStream();
+				_Memoire = XmlDoc.GetStream();
+				
+				byte[] _Brut;
+				_Brut = _Memoire.ToArray();
+				// Same decoding as ExtensionMemoryStream.GetString.
+				return Encoding.Default.GetString(_Brut);
+			}
+			catch (Exception e)
+			{
+				throw new Exception("Erreur fonction GetString de ExtensionXmlDocument. | " + e.ToString());
+			}
+		}
+	}
+}

@@ -1,0 +1,683 @@
+#region using
+
+using System;
+using System.Linq;
+using System.Diagnostics;
+
+using System.Text;
+using System.IO;
+using System.Threading;
+
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+#endregion
+
+
+namespace BoiteOutils
+{
+    public class Logger
+    {
+
+        #region Enum
+
+        public enum LOG_FORMAT : int { CSV, WINDOWS_JOURNAL, CONSOLE, HTML, FICHIERTXT, DATABASE };
+        public enum LOG_NIVEAU : int { ERREUR, EXCEPTION, WARNING, INFORMATION };
+
+        private const string CONST_DATE_HEURE = "Date Heure";
+        private const string CONST_LEVEL = "Niveau";
+        private const string CONST_CATEGORY = "Catégorie";
+        private const string CONST_ACTOR = "Acteur";
+        private const string CONST_TITLE = "Titre";
+        private const string CONST_DESCRIPTION = "Description";
+        private const string CONST_SOFTWARE = "Programme";
+
+        #endregion
+
+        #region Attributs
+
+        private bool _bActive;
+        public LOG_NIVEAU Niveau { get; set; }
+        public bool IsDatabaseConfigured { get; set; }
+        private bool _bDailyMode;
+        public LOG_FORMAT Format { get; set; }
+        public string Acteur { get; set; }
+        public string Programme { get; set; }
+        public string Categorie { get; set; }
+        public string Titre { get; set; }
+        public string Description { get; set; }
+        public string FichierRepertoire { get; set; }
+        public string FichierNom { get; set; }
+        private string _sMissingText;
+
+        public static Logger Instance { get; private set; }
+
+        #endregion
+
+
+        #region Constructeurs
+
+        public Logger(LOG_FORMAT enum_V_Type, string ch_V_FichierRepertoire, string ch_V_FichierNom, bool bCreateInstance = false)
+        {
+            // Null, empty and whitespace-only values are all rejected, since a path is built from
+            // both.
+            if (string.IsNullOrWhiteSpace(ch_V_FichierRepertoire))
+                throw new ArgumentNullException("Le répertoire du fichier est vide");
+
+            if (string.IsNullOrWhiteSpace(ch_V_FichierNom))
+                throw new ArgumentNullException("Le nom du fichier est vide");
+
+            _bActive = true;
+
+            _sMissingText = "";
+
+            this.Format = enum_V_Type;
+            this.FichierRepertoire = ch_V_FichierRepertoire;
+            this.FichierNom = ch_V_FichierNom;
+            this.Niveau = LOG_NIVEAU.INFORMATION;
+
+            this.Programme = SystemInfos.CurrentApp();
+            this.Acteur = SystemInfos.CurrentUser();
+
+            this.Categorie = "";
+            this.Titre = "";
+            this.Description = "";
+
+            // Instance is only replaced when asked; the last logger created with bCreateInstance
+            // true wins.
+            if (bCreateInstance) Instance = this;
+        }
+
+
+        public Logger(LOG_FORMAT enum_V_Type, string ch_V_FichierRepertoire, string ch_V_FichierNom, string ch_V_Programme, bool bCreateInstance = false)
+            : this(enum_V_Type, ch_V_FichierRepertoire, ch_V_FichierNom, bCreateInstance)
+        {
+            // An empty name keeps the name from SystemInfos.CurrentApp(); null is not empty and
+            // replaces it.
+            if (ch_V_Programme != "")
+                Programme = ch_V_Programme;
+        }
+
+        public Logger(LOG_FORMAT enum_V_Type, string ch_V_FichierRepertoire, string ch_V_FichierNom, string ch_V_Programme, string ch_V_Acteur, bool bCreateInstance = false)
+            : this(enum_V_Type, ch_V_FichierRepertoire, ch_V_FichierNom, ch_V_Programme, bCreateInstance)
+        {
+            // An empty actor keeps SystemInfos.CurrentUser(); null is not empty and replaces it.
+            if (ch_V_Acteur != "")
+                Acteur = ch_V_Acteur;
+        }
+
+        public void Activer(bool bActivate = true)
+        {
+            _bActive = bActivate;
+        }
+
+        public void ModeJournalier(bool bActivate = true)
+        {
+            _bDailyMode = bActivate;
+        }
+
+
+        #endregion
+
+        #region Ajouter
+
+        /// <summary>
+        /// Le format d'une ligne log est : <br />
+        /// Date heure; Niveau; Catégorie; Acteur; Titre; Description; Programme
+        /// </summary>
+        /// <param name="eLevel"></param>
+        /// <param name="sTitle"></param>
+        /// <param name="sDescription"></param>
+        /// <param name="sCategory"></param>
+        /// <param name="sActor"></param>
+        public void Ajouter(LOG_NIVEAU eLevel, string sTitle, string sDescription, string sCategory = "", string sActor = null)
+        {
+            // Every failure, including event source creation or file access, is swallowed so
+            // logging never stops the caller.
+            try
+            {
+                // When deactivated, nothing is written and the properties keep the previous
+                // entry's values.
+                if (!_bActive) return;
+
+                // The entry is passed to the writers through instance properties, so concurrent
+                // calls on one Logger can mix fields from different entries.
+                Niveau = eLevel;
+                Titre = sTitle;
+                Description = sDescription;
+                Categorie = sCategory;
+
+                switch (Format)
+                {
+                    case LOG_FORMAT.CONSOLE:
+                        CONSOLE_pg_Ajouter(sActor);
+                        break;
+
+                    case LOG_FORMAT.CSV:
+                        CSV_pg_Ajouter(sActor);
+                        break;
+
+                    case LOG_FORMAT.HTML:
+                        HTML_pg_Ajouter(sActor);
+                        break;
+
+                    case LOG_FORMAT.WINDOWS_JOURNAL:
+                        JOURNALWINDOWS_pg_Ajouter(sActor);
+                        break;
+
+                    case LOG_FORMAT.FICHIERTXT:
+                        LogFichier(sActor);
+                        break;
+
+                    case LOG_FORMAT.DATABASE:
+                        // With IsDatabaseConfigured false, DATABASE entries are dropped without
+                        // notice.
+                        if (IsDatabaseConfigured)
+                            LogDatabase(sActor);
+                        break;
+                }
+            }
+            catch (Exception)
+            {
+                //-------------------------------------------------------------------------//
+                // L'ajout de logs ne doit si possible pas perturber le reste du programme //
+                //-------------------------------------------------------------------------//
+            }
+        }
+
+        public void AjouterInformation(string sTitle, string sDescription, string sCategory = "", string sActor = null)
+        {
+            Ajouter(LOG_NIVEAU.INFORMATION, sTitle, sDescription, sCategory, sActor);
+        }
+
+        public void AjouterErreur(string sTitle, string sDescription, string sCategory = "", string sActor = null)
+        {
+            Ajouter(LOG_NIVEAU.ERREUR, sTitle, sDescription, sCategory, sActor);
+        }
+
+        public void AjouterException(string sTitle, string sDescription, string sCategory = "", string sActor = null)
+        {
+            Ajouter(LOG_NIVEAU.EXCEPTION, sTitle, sDescription, sCategory, sActor);
+        }
+
+        public void AjouterWarning(string sTitle, string sDescription, string sCategory = "", string sActor = null)
+        {
+            Ajouter(LOG_NIVEAU.WARNING, sTitle, sDescription, sCategory, sActor);
+        }
+
+        /// <summary>
+        /// CSV
+        /// </summary>
+        /// <param name="sActor"></param>
+        private void CSV_pg_Ajouter(string sActor)
+        {
+            string ch_lo_FichierChemin = FichierChemin();
+            string ch_l_Ligne = "";
+
+            // The header is written only when the file is new, so every CSV file begins with the
+            // column titles once.
+            if (!System.IO.File.Exists(ch_lo_FichierChemin))
+            {
+                System.IO.File.Create(ch_lo_FichierChemin).Close();
+                //-----------------------------------------------// 
+                // le titre des colonnes est toujours en premier //
+
+                ch_l_Ligne = CSV_fgch_Compose(new[] {
+                    CONST_DATE_HEURE,
+                    CONST_LEVEL,
+                    CONST_CATEGORY,
+                    CONST_ACTOR,
+                    CONST_TITLE,
+                    CONST_DESCRIPTION,
+                    CONST_SOFTWARE
+                });
+            }
+
+            // The newline goes before the entry, so the header and each entry start on their own
+            // line and the file has no trailing newline.
+            ch_l_Ligne += Environment.NewLine;
+
+            // A non-empty sActor overrides the default Acteur for this entry only.
+            ch_l_Ligne += CSV_fgch_Compose(new[] {
+                DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                Niveau.ToString(),
+                Categorie,
+                !ExtensionString.EstVide(sActor) ? sActor : Acteur,
+                Titre,
+                Description,
+                Programme
+            });
+
+            Ecrire(ch_lo_FichierChemin, ch_l_Ligne);
+        }
+
+
+        private string CSV_fgch_Compose(params string[] asValues)
+        {
+            string sLine = "";
+
+            foreach (string sValueToAdd in asValues)
+                CSV_pg_Concatene(ref sLine, sValueToAdd);
+
+            return sLine;
+        }
+
+        private void CSV_pg_Concatene(ref string sLine, string sValueToAdd)
+        {
+            // Only values holding a line break are quoted; a value containing ';' or '"' is
+            // written as is and shifts or breaks the columns.
+            if (sValueToAdd.Contains(Environment.NewLine))
+                sValueToAdd = "\"" + sValueToAdd + "\"";
+
+            if (sLine != "") sLine = sLine + ";";
+
+            sLine = sLine + sValueToAdd;
+        }
+
+        /// <summary>
+        /// HTML
+        /// </summary>
+        private void HTML_pg_Ajouter(string sActor)
+        {
+            string ch_lo_FichierChemin = FichierChemin();
+            string ch_l_Ligne = "";
+
+            if (!System.IO.File.Exists(ch_lo_FichierChemin))
+            {
+                HTML_pg_CreerFichier(ch_lo_FichierChemin);
+            }
+
+            ch_l_Ligne += HTML_fgch_Compose(new[] {
+                    DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                    Niveau.ToString(),
+                    Categorie,
+                    !ExtensionString.EstVide(sActor) ? sActor : Acteur,
+                    Titre,
+                    Description,
+                    Programme
+                });
+
+            Ecrire(ch_lo_FichierChemin, ch_l_Ligne, true);
+        }
+
+        private string HTML_fgch_Compose(params string[] asValues)
+        {
+            string sLine = "<tr>";
+
+            foreach (string sValueToAdd in asValues)
+                HTML_pg_Concatene(ref sLine, sValueToAdd);
+
+            sLine += "</tr>";
+
+            return sLine;
+        }
+
+        private void HTML_pg_Concatene(ref string ch_A_Ligne, string ch_V_ValeurAjout)
+        {
+            // Values are inserted as is, with no HTML encoding, so markup in a title or
+            // description becomes part of the page.
+            ch_A_Ligne = ch_A_Ligne + "<td>" + ch_V_ValeurAjout + "</td>";
+        }
+
+        /// <summary>
+        /// Créer le fichier, avec une table de logs pour chaque valeur de Niveau dans l'enum
+        /// </summary>
+        /// <param name="ch_V_Chemin"></param>
+        private void HTML_pg_CreerFichier(string ch_V_Chemin)
+        {
+            string ch_l_Ligne = "<html><body>";
+            System.IO.File.Create(ch_V_Chemin).Close();
+
+            // One table per LOG_NIVEAU value, in enum order; adding a value to the enum adds a
+            // table to new files only, and existing files get no table or total for it.
+            foreach (LOG_NIVEAU enum_l_Niveau in (LOG_NIVEAU[])Enum.GetValues(typeof(LOG_NIVEAU)))
+            {
+                ch_l_Ligne += "<b>LOGS DE NIVEAU " + enum_l_Niveau.ToString().ToUpper() + " : </b><br><br>";
+                // Every level's total starts at 0 between its AVANT and APRES markers, which
+                // HTML_fgch_TotalParNiveauRemplace later increments.
+                ch_l_Ligne += "TOTAL : " + HTML_fgch_TotalParNiveauEcrit(enum_l_Niveau, 0);
+                ch_l_Ligne += "<table border=1 width=100%>";
+                ch_l_Ligne += HTML_fgch_Compose(new[] { CONST_DATE_HEURE, CONST_LEVEL, CONST_CATEGORY, CONST_ACTOR, CONST_TITLE, CONST_DESCRIPTION, CONST_SOFTWARE });
+                // The closing comment names the level, so Ecrire can find where to insert rows for
+                // that level.
+                ch_l_Ligne += HTML_fgch_ValeurClotureTablePourNiveau(enum_l_Niveau);
+                ch_l_Ligne += "<br><hr><br>";
+            }
+            ch_l_Ligne += "</body></html>";
+
+            Ecrire(ch_V_Chemin, ch_l_Ligne);
+        }
+
+        /// <summary>
+        /// Renvoie la valeur qui ferme la table correspondant au niveau
+        /// </summary>
+        /// <param name="enum_V_Niveau"></param>
+        /// <returns></returns>
+        private string HTML_fgch_ValeurClotureTablePourNiveau(LOG_NIVEAU enum_V_Niveau)
+        {
+            return "</table><!--" + enum_V_Niveau.ToString() + "-->";
+        }
+
+        /// <summary>
+        /// Renvoi la balise <!-- AVANT-TOTALERREUR--> ou <!-- APRES-TOTALERREUR-->
+        /// </summary>
+        /// <param name="enum_V_Niveau"></param>
+        /// <param name="bo_Avant"></param>
+        /// <returns></returns>
+        private string HTML_fgch_TotalParNiveauBalise(LOG_NIVEAU enum_V_Niveau, bool bo_Avant)
+        {
+            return "<!-- " + (bo_Avant ? "AVANT" : "APRES") + "-TOTAL" + enum_V_Niveau.ToString() + "-->";
+        }
+
+        /// <summary>
+        /// Renvoi la balise <!-- AVANT-TOTALERREUR-->0<!--APRES-TOTALERREUR-->
+        /// </summary>
+        /// <param name="enum_V_Niveau"></param>
+        /// <param name="en_V_Niveau"></param>
+        /// <returns></returns>
+        private string HTML_fgch_TotalParNiveauEcrit(LOG_NIVEAU enum_V_Niveau, int en_V_Niveau)
+        {
+            return HTML_fgch_TotalParNiveauBalise(enum_V_Niveau, true) + en_V_Niveau.ToString() + HTML_fgch_TotalParNiveauBalise(enum_V_Niveau, false);
+        }
+
+        /// <summary>
+        /// Incremente la valeur du total entre les balises AVANT et APRES le total
+        /// </summary>
+        /// <param name="ch_V_Contenu"></param>
+        private void HTML_fgch_TotalParNiveauRemplace(ref string ch_V_Contenu)
+        {
+            int en_l_Pos, en_l_PosBis;
+            string ch_l_BaliseAvant = HTML_fgch_TotalParNiveauBalise(Niveau, true);
+            string ch_l_BaliseApres = HTML_fgch_TotalParNiveauBalise(Niveau, false);
+            string ch_l_Plage = "";
+            string ch_l_TotalNiveau = "";
+            int en_l_TotalNiveau = 0;
+
+            en_l_Pos = ch_V_Contenu.IndexOf(ch_l_BaliseAvant);
+            en_l_PosBis = ch_V_Contenu.IndexOf(ch_l_BaliseApres);
+
+            // The total is rewritten only when both markers for the current Niveau exist and APRES
+            // comes after AVANT; otherwise the file is left as is and the count silently stops
+            // growing.
+            if ((en_l_Pos < 0) || !(en_l_PosBis > en_l_Pos)) return;
+
+            en_l_PosBis += ch_l_BaliseApres.Length;
+
+            //-----------------------------------//
+            // Balise AVANT-TOTAL + chiffre + BALISE APRES-TOTAL //
+
+            ch_l_Plage = ch_V_Contenu.Substring(en_l_Pos, en_l_PosBis - en_l_Pos);
+
+            //-------------------------------//
+            // Chiffre seul //
+
+            ch_l_TotalNiveau = ch_l_Plage.Substring(ch_l_BaliseAvant.Length, ch_l_Plage.Length - ch_l_BaliseApres.Length - ch_l_BaliseAvant.Length);
+
+            //-----------------------//
+            // String vers number //
+
+            int.TryParse(ch_l_TotalNiveau, out en_l_TotalNiveau);
+
+            //----------------------//
+            // Remplacement du contenu //
+
+            ch_V_Contenu = ch_V_Contenu.Replace(ch_l_Plage, ch_l_BaliseAvant + (en_l_TotalNiveau + 1) + ch_l_BaliseApres);
+
+        }
+
+        /// <summary>
+        /// CONSOLE
+        /// </summary>
+        /// <param name="sActor"></param>
+        private void CONSOLE_pg_Ajouter(string sActor)
+        {
+            string ch_l_Ligne = TEXTE_fgch_LogCompletEnChaine(sActor);
+            Console.Write(ch_l_Ligne);
+        }
+
+        /// <summary>
+        /// WINDOWS_JOURNAL
+        /// </summary>
+        /// <param name="sActor"></param>
+        private void JOURNALWINDOWS_pg_Ajouter(string sActor)
+        {
+            // Creating an event source needs administrative rights; without them the exception is
+            // swallowed by Ajouter and the entry is lost.
+            if (!EventLog.SourceExists(Programme))
+                EventLog.CreateEventSource(Programme, "Application");
+
+            EventLogEntryType oEventLogEntry = EventLogEntryType.Information;
+
+            // ERREUR and EXCEPTION both map to Error, because the event log has no separate
+            // exception type.
+            switch (this.Niveau)
+            {
+                case LOG_NIVEAU.ERREUR:
+                    oEventLogEntry = EventLogEntryType.Error;
+                    break;
+                case LOG_NIVEAU.EXCEPTION:
+                    oEventLogEntry = EventLogEntryType.Error;
+                    break;
+                case LOG_NIVEAU.INFORMATION:
+                    oEventLogEntry = EventLogEntryType.Information;
+                    break;
+                case LOG_NIVEAU.WARNING:
+                    oEventLogEntry = EventLogEntryType.Warning;
+                    break;
+                default:
+                    oEventLogEntry = EventLogEntryType.Information;
+                    break;
+            }
+
+            EventLog.WriteEntry(
+                Programme,
+                TEXTE_fgch_LogCompletEnChaine(sActor),
+                oEventLogEntry);
+        }
+
+        private void LogFichier(string sActor)
+        {
+            string sFullPath = FichierChemin();
+
+            // LockObject is static, so all Logger instances in the process share it; other
+            // processes are not covered here.
+            lock (LockObject)
+            {
+                if (!System.IO.File.Exists(sFullPath))
+                {
+                    System.IO.File.Create(sFullPath).Close();
+                }
+                // No extra separator is added: each entry begins with its own dashed line and ends
+                // with a newline from AppendLine.
+                System.IO.File.AppendAllText(sFullPath, TEXTE_fgch_LogCompletEnChaine(sActor));
+            }
+        }
+
+        public static System.Threading.Mutex m_Mutex = new System.Threading.Mutex(false, "Global\\LogMutex");
+        private void LogDatabase(string sActor)
+        {
+
+        }
+
+        private string TEXTE_fgch_LogCompletEnChaine(string sActor)
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.AppendLine("//-----------------------------------------//");
+            sb.AppendLine("Date Heure : " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            sb.AppendLine("Niveau : " + Niveau.ToString());
+            sb.AppendLine("Catégorie : " + Categorie);
+            sb.AppendLine("Acteur : " + (!ExtensionString.EstVide(sActor) ? sActor : Acteur));
+            sb.AppendLine("Titre : " + Titre);
+            sb.AppendLine("Description : " + Description);
+            sb.AppendLine("Programme : " + Programme);
+            return sb.ToString();
+        }
+
+        private static object LockObject = new object();
+
+        private void Ecrire(string sFilePath, string sLine, bool bHTMLMode = false)
+        {
+            try
+            {
+                // Text from earlier failed writes is put in front so it is written with this entry
+                // instead of being lost.
+                string sLineComplete = _sMissingText + sLine;
+
+                // The named Global mutex serialises writes across processes on the machine, not
+                // only across threads in this one.
+                m_Mutex.WaitOne();
+
+                Fichiers oFichier = new Fichiers(sFilePath);
+
+                oFichier.ChangerEncodage(Encoding.Default);
+
+                try
+                {
+                    if (!bHTMLMode)
+                    {
+                        oFichier.Contenu = sLineComplete;
+                        oFichier.Ajouter();
+                    }
+                    else
+                    {
+                        // If the file cannot be read nothing is saved, yet _sMissingText is still
+                        // cleared below, so any pending text is dropped for HTML.
+                        if (oFichier.Lire())
+                        {
+                            //----------------------------------------------------------//
+                            // On ajoute au fond de la table correspondant à son niveau //
+
+                            oFichier.Contenu = oFichier.Contenu.Replace(
+                                HTML_fgch_ValeurClotureTablePourNiveau(this.Niveau),
+                                sLineComplete + HTML_fgch_ValeurClotureTablePourNiveau(this.Niveau));
+
+                            //-------------------------------------------------------//
+                            // Mise à jour du total de ligne dans le niveau donné    //
+
+                            string ch_l_Contenu = oFichier.Contenu;
+                            HTML_fgch_TotalParNiveauRemplace(ref ch_l_Contenu);
+                            oFichier.Contenu = ch_l_Contenu;
+
+                            oFichier.Sauvegarder();
+                        }
+                    }
+
+                    // Reached only after a successful write, so pending text is kept until one
+                    // works.
+                    _sMissingText = "";
+                }
+                catch (Exception)
+                {
+                    // On failure the line is kept and retried on the next write; it grows with
+                    // every consecutive failure.
+                    _sMissingText += sLine;
+                }
+            }
+            finally
+            {
+                // ReleaseMutex runs even if WaitOne was never reached, in which case it throws,
+                // since this thread does not own the mutex.
+                m_Mutex.ReleaseMutex();
+            }
+        }
+
+        private string FichierChemin()
+        {
+            string ch_l_Chemin = this.FichierRepertoire;
+
+            // Returns null for formats that write no file; FichierChemin must not be called for
+            // them.
+            if (Format == LOG_FORMAT.WINDOWS_JOURNAL || Format == LOG_FORMAT.CONSOLE) return null;
+
+            // In daily mode each day gets its own subfolder, e.g. FichierRepertoire\2024-01-31\,
+            // so a new file with a new header or tables begins each day.
+            if (_bDailyMode)
+            {
+                //-------- on ajoute la date du jour en plus //----------
+                ch_l_Chemin = FichierRepertoire.CompleteRep('\\') + DateTime.Now.ToString("yyyy-MM-dd").CompleteRep('\\');
+            }
+
+            // The folder is created on demand, including in daily mode on the first entry of each
+            // day.
+            if (!Directory.Exists(ch_l_Chemin))
+                Directory.CreateDirectory(ch_l_Chemin);
+
+            ch_l_Chemin = Path.Combine(ch_l_Chemin, FichierNom);
+
+            // Only CSV and HTML get an extension; FICHIERTXT uses FichierNom exactly as given.
+            switch (this.Format)
+            {
+                case LOG_FORMAT.CSV:
+                    ch_l_Chemin = ch_l_Chemin + ".csv";
+                    break;
+                case LOG_FORMAT.HTML:
+                    ch_l_Chemin = ch_l_Chemin + ".htm";
+                    break;
+            }
+
+            return ch_l_Chemin;
+        }
+
+        #endregion
+
+        #region Outils
+
+        public static void Exemple()
+        {
+            LoggerExemple oLoggerExemple = new LoggerExemple();
+            oLoggerExemple.Show();
+        }
+
+        #endregion
+
+        [TestClass]
+        public class Tests
+        {
+            [ClassInitialize]
+            public static void Setup(TestContext oContext)
+            {
+            }
+
+            [TestInitialize]
+            public void TestSetup()
+            {
+            }
+
+            [TestCleanup]
+            public void TestTearDown()
+            {
+            }
+
+            [ClassCleanup]
+            public static void TearDown()
+            {
+            }
+
+            #region Constructeur
+            [TestMethod]
+            public void Constructeur_AsExpected()
+            {
+                Logger oLogInstancie = new Logger(Logger.LOG_FORMAT.CSV, "toto", "titi");
+                Assert.AreEqual("toto", oLogInstancie.FichierRepertoire);
+                Assert.AreEqual("titi", oLogInstancie.FichierNom);
+                Assert.AreEqual(LOG_FORMAT.CSV, oLogInstancie.Format);
+                Assert.IsTrue(oLogInstancie._bActive);
+                Assert.IsTrue(string.IsNullOrWhiteSpace(oLogInstancie._sMissingText));
+            }
+
+            [TestMethod]
+            [ExpectedException(typeof(ArgumentNullException))]
+            public void Constructeur_CheminVide()
+            {
+                Logger oLogInstancie = new Logger(Logger.LOG_FORMAT.CSV, string.Empty, "titi");
+            }
+
+            [TestMethod]
+            [ExpectedException(typeof(ArgumentNullException))]
+            public void Constructeur_FichierVide()
+            {
+                Logger oLogInstancie = new Logger(Logger.LOG_FORMAT.CSV, "titi", string.Empty);
+            }
+            #endregion
+        }
+    }
+}
