@@ -40,9 +40,7 @@ namespace BoiteOutils
         public static string DateDuJourFormatBDD()
         {
             string strDate = string.Empty;
-            strDate = DateTime.Today.ToString();
-            // Relies on the current culture printing the date as dd/MM/yyyy, so the year starts at
-            // index 6, the month at 3 and the day at 0.
+            strDate = DateTime.Today.ToString("dd/MM/yyyy");
             strDate = strDate.Substring(6, 4) + '-' + strDate.Substring(3, 2) + '-' + strDate.Substring(0, 2);
 			
             return strDate;

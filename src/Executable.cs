@@ -17,9 +17,7 @@ namespace BoiteOutils
 				if ( !ExtensionString.EstVide( ch_V_RepertoireExe ) && !ExtensionString.EstVide( ch_V_NomExe ))
 				{
 					Process p = new Process();
-					p.StartInfo.FileName = ch_V_NomExe;
-					// With the default shell execute, the working directory is where the
-					// executable is looked up.
+					p.StartInfo.FileName = Path.Combine( ch_V_RepertoireExe, ch_V_NomExe );
 					p.StartInfo.WorkingDirectory = ch_V_RepertoireExe ;
 					
 					if ( !ExtensionString.EstVide(  ch_V_Argument ))

@@ -9,6 +9,7 @@ using System.IO;
 using System.Threading;
 
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using MySqlConnector;
 
 #endregion
 
@@ -38,6 +39,7 @@ namespace BoiteOutils
         private bool _bActive;
         public LOG_NIVEAU Niveau { get; set; }
         public bool IsDatabaseConfigured { get; set; }
+        public string DatabaseConnectionString { get; set; }
         private bool _bDailyMode;
         public LOG_FORMAT Format { get; set; }
         public string Acteur { get; set; }
@@ -493,9 +495,26 @@ namespace BoiteOutils
         }
 
         public static System.Threading.Mutex m_Mutex = new System.Threading.Mutex(false, "Global\\LogMutex");
+        /// <summary>
+        /// DATABASE : une ligne de la table LOGS (src/Logger.sql) par entrée, avec les valeurs d'une ligne CSV
+        /// </summary>
+        /// <param name="sActor"></param>
         private void LogDatabase(string sActor)
         {
+            using (MySqlConnection oConnexion = new MySqlConnection(DatabaseConnectionString))
+            using (MySqlCommand oCommande = new MySqlCommand("INSERT INTO LOGS (DATE_HEURE, NIVEAU, CATEGORIE, ACTEUR, TITRE, DESCRIPTION, PROGRAMME) VALUES (@DateHeure, @Niveau, @Categorie, @Acteur, @Titre, @Description, @Programme)", oConnexion))
+            {
+                oCommande.Parameters.AddWithValue("@DateHeure", DateTime.Now);
+                oCommande.Parameters.AddWithValue("@Niveau", Niveau.ToString());
+                oCommande.Parameters.AddWithValue("@Categorie", Categorie);
+                oCommande.Parameters.AddWithValue("@Acteur", !ExtensionString.EstVide(sActor) ? sActor : Acteur);
+                oCommande.Parameters.AddWithValue("@Titre", Titre);
+                oCommande.Parameters.AddWithValue("@Description", Description);
+                oCommande.Parameters.AddWithValue("@Programme", Programme);
 
+                oConnexion.Open();
+                oCommande.ExecuteNonQuery();
+            }
         }
 
         private string TEXTE_fgch_LogCompletEnChaine(string sActor)
@@ -593,7 +612,7 @@ namespace BoiteOutils
             if (_bDailyMode)
             {
                 //-------- on ajoute la date du jour en plus //----------
-                ch_l_Chemin = FichierRepertoire.CompleteRep('\\') + DateTime.Now.ToString("yyyy-MM-dd").CompleteRep('\\');
+                ch_l_Chemin = FichierRepertoire.CompleteRep(Path.DirectorySeparatorChar) + DateTime.Now.ToString("yyyy-MM-dd").CompleteRep(Path.DirectorySeparatorChar);
             }
 
             // The folder is created on demand, including in daily mode on the first entry of each

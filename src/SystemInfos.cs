@@ -14,7 +14,7 @@ namespace BoiteOutils
             WindowsIdentity user = WindowsIdentity.GetCurrent();
             WindowsPrincipal principal = new WindowsPrincipal(user);
             string userName = principal.Identity.Name;
-            userName = userName.Split('\\')[1];
+            userName = userName.Substring(userName.LastIndexOf('\\') + 1);
             return userName;
         }
 

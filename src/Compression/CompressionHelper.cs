@@ -168,14 +168,15 @@ namespace BoiteOutils.Compression
                 throw new ArgumentNullException("Compression.UnZipFile() : Le nom du fichier zip doit être précisé.");
             if (string.IsNullOrWhiteSpace(sDestinationFolder))
                 throw new ArgumentNullException("Compression.UnZipFile() : Le chemin de destination doit être précisé.");
-            if (!File.Exists(sZipFile))
-                return false;
-            if (!Directory.Exists(sDestinationFolder))
-                return false;
 
             // Si l'extension du fichier n'est pas fournie, on l'ajoute.
             //Source : http://dotnetzip.codeplex.com/
             sZipFile = sZipFile.EndsWith(".zip") ? sZipFile : sZipFile + ".zip";
+
+            if (!File.Exists(sZipFile))
+                return false;
+            if (!Directory.Exists(sDestinationFolder))
+                return false;
 
             try
             {

@@ -101,8 +101,8 @@ namespace BoiteOutils.Fenetres
         private void UpdateJauge(int iValue)
         {
             // Going one step past the target and back makes the bar draw the value at once rather
-            // than easing towards it.
-            JAU_Progression.Value = (iValue + 1);
+            // than easing towards it; at the maximum there is no step past it.
+            JAU_Progression.Value = Math.Min(iValue + 1, JAU_Progression.Maximum);
             JAU_Progression.Value = (iValue);
 
             switch (meTypeAffichage)

@@ -28,6 +28,8 @@ namespace BoiteOutils.Tools
             [Microsoft.VisualStudio.TestTools.UnitTesting.ClassInitialize()]
             public static void Setup(Microsoft.VisualStudio.TestTools.UnitTesting.TestContext oContext)
             {
+                // Cible des raccourcis, créée ici pour ne dépendre d'aucun fichier du système
+                File.WriteAllText("calc.exe", "");
             }
 
             /// <summary>
@@ -52,6 +54,7 @@ namespace BoiteOutils.Tools
             [Microsoft.VisualStudio.TestTools.UnitTesting.ClassCleanup()]
             public static void TearDown()
             {
+                File.Delete("calc.exe");
             }
 
             #region Methodes TDD
@@ -82,7 +85,7 @@ namespace BoiteOutils.Tools
                 // makes this assertion fail.
                 Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsFalse(Directory.Exists("./test"));
 
-                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(SystemTools.CreateShortcut("./test", @"C:\Windows\System32\calc.exe", "", ""));
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(SystemTools.CreateShortcut("./test", "calc.exe", "", ""));
 
                 Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(Directory.Exists("./test"));
 
@@ -95,7 +98,7 @@ namespace BoiteOutils.Tools
             [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod()]
             public void CreateShortcut_AsExpected()
             {
-                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(SystemTools.CreateShortcut("./", @"C:\Windows\System32\calc.exe", "", ""));
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(SystemTools.CreateShortcut("./", "calc.exe", "", ""));
                 // The link lands in the current directory and is named from the target: calc.exe
                 // gives calc.lnk.
                 File.Delete("calc.lnk");
