@@ -1,5 +1,6 @@
 using BoiteOutils.Fenetres;
 using System.Windows.Forms;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BoiteOutils
 {
@@ -54,6 +55,36 @@ namespace BoiteOutils
             // This needs JAUGE_pg_Afficher to have been called first; the window reference is kept
             // after the window is closed.
             cl_Fenetre.Close();
+        }
+
+        [TestClass]
+        public class Tests
+        {
+            /// <summary>
+            /// Affiche une jauge de 0 à 3, l'avance jusqu'au maximum et rend le texte de progression.
+            /// </summary>
+            private static string AvancerJusquauMaximum(TypeAffichage eTypeAffichage)
+            {
+                JaugeExterne oJauge = new JaugeExterne();
+                oJauge.JAUGE_pg_Afficher("Jauge", 0, 3, eTypeAffichage);
+                for (int i = 0; i < 3; i++) oJauge.JAUGE_pg_Ajouter();
+                Assert.AreEqual(3, oJauge.cl_Fenetre.JAU_Progression.Value);
+                string sTexte = oJauge.cl_Fenetre.Controls["LIB_ProgressionValeur"].Text;
+                oJauge.JAUGE_pg_Fermer();
+                return sTexte;
+            }
+
+            [TestMethod]
+            public void JAUGE_pg_Ajouter_Fraction()
+            {
+                Assert.AreEqual("3 / 3", AvancerJusquauMaximum(TypeAffichage.FRACTION));
+            }
+
+            [TestMethod]
+            public void JAUGE_pg_Ajouter_Pourcentage()
+            {
+                Assert.AreEqual("100 %", AvancerJusquauMaximum(TypeAffichage.POURCENTAGE));
+            }
         }
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.CodeDom.Compiler;
+using System.IO;
 using Microsoft.CSharp;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BoiteOutils
 {
@@ -64,6 +66,24 @@ namespace BoiteOutils
 			catch(Exception e)
 			{
 				throw new Exception("Erreur durant la compilation dynamique. | " + e.ToString()) ;
+			}
+		}
+
+		[TestClass]
+		public class Tests
+		{
+			[TestMethod]
+			public void CompileString_AsExpected()
+			{
+				File.WriteAllText("references.txt", "System.dll|System.Core.dll");
+				// Les entités sont remplacées avant la compilation : &lt; devient <
+				File.WriteAllText("script.cs", "using System.Linq; namespace Essai { public static class Script { public static string Texte() { return string.Concat(new System.Collections.Generic.List&lt;string&gt; { \"a\", \"b\" }.Select(s => s.ToUpper())); } } }");
+				Assert.AreEqual("AB", CompileString("script.cs", "references.txt", "Essai.Script", "Texte"));
+
+				File.WriteAllText("script.cs", "public class Script { erreur }");
+				StringAssert.StartsWith(CompileString("script.cs", "references.txt", "Script", "Texte"), "Il y a eu des erreurs dans la compilation d'un script");
+				File.Delete("script.cs");
+				File.Delete("references.txt");
 			}
 		}
     }

@@ -1,4 +1,5 @@
 using System;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BoiteOutils
 {
@@ -46,6 +47,19 @@ namespace BoiteOutils
         {
             string exception_message = MessageException( ch_V_Message, ex );
             throw new Exception( exception_message );
+        }
+
+        [TestClass]
+        public class Tests
+        {
+            [TestMethod]
+            public void Throw_AsExpected()
+            {
+                Exception oException = Assert.ThrowsException<Exception>( () => Throw( "Erreur", new Exception( "cause" )));
+                Assert.AreEqual( "Erreur" + Environment.NewLine + "cause", oException.Message );
+                Assert.AreEqual( oException.Message, MessageException() );
+                Assert.AreEqual( "", MessageException() );
+            }
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Security;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BoiteOutils
 {
@@ -98,6 +99,31 @@ namespace BoiteOutils
 				str.AppendChar(c);
 			}
 			return str;
+		}
+
+		[TestClass]
+		public class Tests
+		{
+			[TestMethod]
+			public void Lance_AsExpected()
+			{
+				string sRepertoire = Path.GetFullPath( "executable" );
+				string sScript = Path.Combine( sRepertoire, "script.sh" );
+				Directory.CreateDirectory( sRepertoire );
+				// Le script attend une seconde puis écrit ses arguments dans sortie.txt, dans son répertoire de travail
+				File.WriteAllText( sScript, "#!/bin/sh\nsleep 1\necho \"$@\" > sortie.txt\n" );
+				Process.Start( "chmod", "+x " + sScript ).WaitForExit();
+
+				Lance( sScript, true, "a b" );
+				Assert.AreEqual( "a b\n", File.ReadAllText( Path.Combine( sRepertoire, "sortie.txt" )));
+				Directory.Delete( sRepertoire, true );
+			}
+
+			[TestMethod, ExpectedException( typeof( Exception ))]
+			public void Lance_NomVide()
+			{
+				Lance( "executable", "" );
+			}
 		}
 	}
 }

@@ -287,6 +287,41 @@ namespace BoiteOutils
             {
                 AddLeadingZero("THIS IS NOT A CORRECT DATE");
             }
+
+            [TestMethod]
+            public void LesJoursFeries_Paques2024()
+            {
+                List<DateTime> tada_Feries = new DateTime(2024, 6, 1).LesJoursFeries();
+                Assert.AreEqual(11, tada_Feries.Count);
+                CollectionAssert.IsSubsetOf(new[] { new DateTime(2024, 4, 1), new DateTime(2024, 5, 9), new DateTime(2024, 5, 20) }, tada_Feries);
+                Assert.IsTrue(new DateTime(2024, 4, 1, 10, 30, 0).EstFerie());
+            }
+
+            [TestMethod]
+            public void JoursOuvres_AutourDePaques2024()
+            {
+                // Vendredi 29 mars, week-end, lundi de Pâques 1er avril, mardi 2 avril
+                Assert.AreEqual(new DateTime(2024, 4, 2), new DateTime(2024, 3, 29).ProchainJourOuvre());
+                Assert.AreEqual(new DateTime(2024, 3, 29), new DateTime(2024, 4, 2).PrecedentJourOuvre());
+                Assert.AreEqual(new DateTime(2024, 5, 2), new DateTime(2024, 5, 20).PremierJourOuvre());
+                Assert.AreEqual(new DateTime(2024, 3, 29), new DateTime(2024, 3, 5).DernierJourOuvre());
+            }
+
+            [TestMethod]
+            public void DoitConsidererSamediCommeJourOuvre_AsExpected()
+            {
+                DateTime da_Vendredi = new DateTime(2024, 3, 29);
+                da_Vendredi.DoitConsidererSamediCommeJourOuvre();
+                try { Assert.AreEqual(new DateTime(2024, 3, 30), da_Vendredi.ProchainJourOuvre()); }
+                finally { da_Vendredi.DoitPasConsidererSamediCommeJourOuvre(); }
+                Assert.IsFalse(new DateTime(2024, 3, 30).EstJourOuvre());
+            }
+
+            [TestMethod]
+            public void GetTimeStamp_AsExpected()
+            {
+                Assert.AreEqual("02-01-2024 13:04:05", new DateTime(2024, 1, 2, 13, 4, 5).GetTimeStamp());
+            }
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BoiteOutils
 {
@@ -21,6 +22,18 @@ namespace BoiteOutils
 			catch ( Exception e )
 			{
 				throw new Exception( ExceptionMessage.MessageException( "Erreur lors de l'obtention du chemin d'accès distant au fichier" , e )) ;
+			}
+		}
+
+		[TestClass]
+		public class Tests
+		{
+			[TestMethod]
+			public void GetDirectoryNameSlash_AsExpected()
+			{
+				Assert.AreEqual( "/rep/sous", GetDirectoryNameSlash( Path.Combine( Path.DirectorySeparatorChar + "rep", "sous", "fichier.txt" )));
+				// La racine n'a pas de répertoire parent
+				Assert.ThrowsException<Exception>( () => GetDirectoryNameSlash( Path.GetPathRoot( Environment.CurrentDirectory )));
 			}
 		}
 	}

@@ -821,7 +821,7 @@ namespace BoiteOutils
             public void FillStringPlaceHolder_StringEmpty()
             {
                 string Chaine = string.Empty;
-                Assert.AreEqual(string.Empty, Chaine);
+                Assert.AreEqual(string.Empty, ExtensionString.FillStringPlaceHolder(Chaine, "PLACEHOLDER", "Some value"));
             }
 
             [TestMethod]
@@ -959,6 +959,82 @@ namespace BoiteOutils
                 Assert.AreEqual("Chaine propre", ExtensionString.Proper("chaine propre"));
             }
             #endregion
+
+            [TestMethod]
+            public void ToBase64EtCrypte_AllerRetour()
+            {
+                // Chaque octet est décalé de 1 à 6 selon son rang : "abc" devient "bdf"
+                Assert.AreEqual("YmRm", "abc".ToBase64EtCrypte());
+                Assert.AreEqual("chaîne à crypter", "chaîne à crypter".ToBase64EtCrypte().FromBase64EtDecrypte());
+            }
+
+            [TestMethod]
+            public void ToBool_AsExpected()
+            {
+                Assert.IsTrue("Vrai".ToBool());
+                Assert.IsFalse("0".ToBool());
+            }
+
+            [TestMethod, ExpectedException(typeof(Exception))]
+            public void ToBool_ChaineInconnue()
+            {
+                "peut-être".ToBool();
+            }
+
+            [TestMethod]
+            public void ExtraitChaine_AsExpected()
+            {
+                Assert.AreEqual("b", "a;b;c".ExtraitChaine(2, ";"));
+                Assert.AreEqual("c", "a;b;c".ExtraitChaine(3, ";"));
+                Assert.AreEqual("b;c", "a;b;c".ExtraitChaine(2, ";", true));
+                Assert.IsNull("a;b;c".ExtraitChaine(4, ";"));
+                Assert.IsNull("a;b;c".ExtraitChaine(0, ";"));
+            }
+
+            [TestMethod]
+            public void Fichier_AsExpected()
+            {
+                string sChemin = @"C:\rep\fichier.txt";
+                Assert.AreEqual("txt", sChemin.Fichier_RecupereExtension());
+                Assert.AreEqual("fichier.txt", sChemin.Fichier_RecupereNomComplet());
+                Assert.AreEqual("fichier", sChemin.Fichier_RecupereNom());
+                Assert.AreEqual(@"C:\rep\", sChemin.Fichier_RecupereChemin());
+                Assert.AreEqual(@"C:\rep\fichier.csv", sChemin.Fichier_ModifieExtension("csv"));
+            }
+
+            [TestMethod]
+            public void EstDansCsv_AsExpected()
+            {
+                File.WriteAllText("liste.csv", "a;b;c");
+                Assert.IsTrue("b".EstDansCsv("liste.csv"));
+                Assert.IsFalse("d".EstDansCsv("liste.csv"));
+                Assert.IsFalse("b".EstDansCsv("absent.csv"));
+                File.Delete("liste.csv");
+            }
+
+            [TestMethod]
+            public void SplitToList_AsExpected()
+            {
+                CollectionAssert.AreEqual(new[] { "a", "b" }, "a;;b".SplitToList(';'));
+                CollectionAssert.AreEqual(new[] { "a", "b", "c" }, "a,b;c".SplitToList(",;"));
+                Assert.AreEqual(0, string.Empty.SplitToList(';').Count);
+            }
+
+            [TestMethod]
+            public void CompleteRep_ProtegeCaracteres_AsExpected()
+            {
+                Assert.AreEqual(@"rep\", "rep".CompleteRep());
+                Assert.AreEqual("rep/", "rep/".CompleteRep('/'));
+                Assert.AreEqual(@"a\\b\'c\""d", @"a\b'c""d".ProtegeCaracteres());
+            }
+
+            [TestMethod]
+            public void Substring_AsExpected()
+            {
+                Assert.AreEqual("texte", "<A>texte</a>".Substring("<a>", "</a>"));
+                Assert.AreEqual("texte", "<a>texte".Substring("<a>", "</a>"));
+                Assert.IsNull("texte".Substring("<a>", "</a>"));
+            }
 
         }
         #endregion

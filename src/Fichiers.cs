@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BoiteOutils
 {
@@ -151,6 +152,40 @@ namespace BoiteOutils
             catch (Exception e)
             {
                 throw new Exception("Erreur lors de la tentative d'ajout dans le fichier : " + Emplacement + ". | " + e.ToString());
+            }
+        }
+
+        [TestClass]
+        public class Tests
+        {
+            [TestMethod]
+            public void Sauvegarder_Ajouter_Lire_AsExpected()
+            {
+                Encoding oLatin1 = Encoding.GetEncoding("ISO-8859-1");
+                Fichiers oFichier = new Fichiers("fichiers.txt");
+                oFichier.ChangerEncodage(oLatin1);
+                oFichier.Contenu = "&Eacute;t&eacute; ";
+                Assert.AreEqual("Été ", oFichier.Contenu);
+                oFichier.Sauvegarder();
+                oFichier.Contenu = "&lt;x&gt;";
+                oFichier.Ajouter();
+                Assert.AreEqual("Été <x>", File.ReadAllText("fichiers.txt", oLatin1));
+
+                Fichiers oLecture = new Fichiers("fichiers.txt");
+                oLecture.ChangerEncodage(oLatin1);
+                Assert.IsTrue(oLecture.Lire());
+                Assert.AreEqual("Été <x>", oLecture.Contenu);
+                // Sauvegarder remplace le contenu précédent
+                oLecture.Contenu = "a";
+                oLecture.Sauvegarder();
+                Assert.AreEqual("a", File.ReadAllText("fichiers.txt", oLatin1));
+                File.Delete("fichiers.txt");
+            }
+
+            [TestMethod, ExpectedException(typeof(Exception))]
+            public void Lire_FichierAbsent()
+            {
+                new Fichiers("absent.txt").Lire();
             }
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BoiteOutils
 {
@@ -132,6 +133,39 @@ namespace BoiteOutils
 			catch ( Exception e )
 			{
 				throw new Exception( ExceptionMessage.MessageException( "Message de l'exception" , e )) ;
+			}
+		}
+
+		[TestClass]
+		public class Tests
+		{
+			[TestMethod]
+			public void EstOuvert_AsExpected()
+			{
+				File.WriteAllText( "ouvert.txt", "" );
+				using ( new FileStream( "ouvert.txt", FileMode.Open, FileAccess.Read, FileShare.Read ))
+					Assert.IsTrue( ExtensionFile.EstOuvert( "ouvert.txt" ));
+				Assert.IsFalse( ExtensionFile.EstOuvert( "ouvert.txt" ));
+				File.Delete( "ouvert.txt" );
+				Assert.IsTrue( ExtensionFile.EstOuvert( "ouvert.txt" ));
+			}
+
+			[TestMethod]
+			public void Copy_GetAllFiles_DeleteAll_AsExpected()
+			{
+				Directory.CreateDirectory( Path.Combine( "source", "sous" ));
+				File.WriteAllText( Path.Combine( "source", "a.txt" ), "a" );
+				File.WriteAllText( Path.Combine( "source", "sous", "b.txt" ), "b" );
+
+				Copy( "source", "copie", true );
+				CollectionAssert.AreEqual( new[] { Path.Combine( "copie", "a.txt" ), Path.Combine( "copie", "sous", "b.txt" ) }, GetAllFiles( "copie" ));
+				Assert.AreEqual( "b", File.ReadAllText( Path.Combine( "copie", "sous", "b.txt" )));
+				// Un fichier déjà présent dans la destination arrête la copie
+				Assert.ThrowsException<Exception>( () => Copy( "source", "copie", false ));
+
+				DeleteAll( "source" );
+				DeleteAll( "copie" );
+				Assert.IsFalse( Directory.Exists( "source" ) || Directory.Exists( "copie" ));
 			}
 		}
 	}

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Xml;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BoiteOutils
 {
@@ -62,6 +63,19 @@ namespace BoiteOutils
 			catch (Exception e)
 			{
 				throw new Exception("Erreur fonction GetString de ExtensionXmlDocument. | " + e.ToString());
+			}
+		}
+
+		[TestClass]
+		public class Tests
+		{
+			[TestMethod]
+			public void GetString_AsExpected()
+			{
+				XmlDocument oDocument = new XmlDocument();
+				oDocument.LoadXml("<racine><valeur>texte</valeur></racine>");
+				StringAssert.Contains(oDocument.GetString(), "<valeur>texte</valeur>");
+				Assert.AreEqual(oDocument.GetString(), oDocument.GetStream().GetString());
 			}
 		}
 	}

@@ -664,6 +664,7 @@ namespace BoiteOutils
             [TestCleanup]
             public void TestTearDown()
             {
+                if (Directory.Exists("logs")) Directory.Delete("logs", true);
             }
 
             [ClassCleanup]
@@ -695,6 +696,101 @@ namespace BoiteOutils
             public void Constructeur_FichierVide()
             {
                 Logger oLogInstancie = new Logger(Logger.LOG_FORMAT.CSV, "titi", string.Empty);
+            }
+            #endregion
+
+            #region Ajouter
+            [TestMethod]
+            public void Ajouter_Csv()
+            {
+                Logger oLogger = new Logger(LOG_FORMAT.CSV, "logs", "journal", "Programme", "Acteur");
+                oLogger.AjouterWarning("Titre", "Description", "Catégorie");
+                oLogger.AjouterErreur("Titre 2", "Description 2", "", "Autre");
+
+                string[] asLignes = File.ReadAllText(Path.Combine("logs", "journal.csv"), Encoding.Default).Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+                Assert.AreEqual(3, asLignes.Length);
+                Assert.AreEqual("Date Heure;Niveau;Catégorie;Acteur;Titre;Description;Programme", asLignes[0]);
+                StringAssert.EndsWith(asLignes[1], ";WARNING;Catégorie;Acteur;Titre;Description;Programme");
+                StringAssert.EndsWith(asLignes[2], ";ERREUR;;Autre;Titre 2;Description 2;Programme");
+            }
+
+            [TestMethod]
+            public void Ajouter_Html()
+            {
+                Logger oLogger = new Logger(LOG_FORMAT.HTML, "logs", "journal", "Programme", "Acteur");
+                oLogger.AjouterErreur("Titre 1", "Description 1");
+                oLogger.AjouterErreur("Titre 2", "Description 2");
+                oLogger.AjouterInformation("Titre 3", "Description 3");
+
+                string sPage = File.ReadAllText(Path.Combine("logs", "journal.htm"), Encoding.Default);
+                StringAssert.Contains(sPage, "<!-- AVANT-TOTALERREUR-->2<!-- APRES-TOTALERREUR-->");
+                StringAssert.Contains(sPage, "<!-- AVANT-TOTALINFORMATION-->1<!-- APRES-TOTALINFORMATION-->");
+                StringAssert.Contains(sPage, "<td>Titre 2</td><td>Description 2</td><td>Programme</td></tr></table><!--ERREUR-->");
+                StringAssert.Contains(sPage, "<td>Titre 3</td><td>Description 3</td><td>Programme</td></tr></table><!--INFORMATION-->");
+            }
+
+            [TestMethod]
+            public void Ajouter_FichierTxtModeJournalier()
+            {
+                Logger oLogger = new Logger(LOG_FORMAT.FICHIERTXT, "logs", "journal.log", "Programme", "Acteur");
+                oLogger.ModeJournalier();
+                oLogger.AjouterException("Titre", "Description", "Catégorie");
+
+                string sJournal = File.ReadAllText(Path.Combine("logs", DateTime.Now.ToString("yyyy-MM-dd"), "journal.log"));
+                StringAssert.Contains(sJournal, string.Join(Environment.NewLine, "Niveau : EXCEPTION", "Catégorie : Catégorie", "Acteur : Acteur", "Titre : Titre", "Description : Description", "Programme : Programme"));
+            }
+
+            [TestMethod]
+            public void Ajouter_Console()
+            {
+                TextWriter oSortie = Console.Out;
+                StringWriter oEcrivain = new StringWriter();
+                Console.SetOut(oEcrivain);
+                try { new Logger(LOG_FORMAT.CONSOLE, "logs", "journal", "Programme", "Acteur").AjouterInformation("Titre console", "Description"); }
+                finally { Console.SetOut(oSortie); }
+                StringAssert.Contains(oEcrivain.ToString(), "Titre : Titre console");
+            }
+
+            [TestMethod]
+            public void Ajouter_JournalWindows()
+            {
+                new Logger(LOG_FORMAT.WINDOWS_JOURNAL, "logs", "journal", "BoiteOutilsTests", "Acteur").AjouterWarning("Titre journal", "Description");
+
+                EventLogEntry oEntree = new EventLog("Application").Entries.Cast<EventLogEntry>().Last(oElement => oElement.Source == "BoiteOutilsTests");
+                Assert.AreEqual(EventLogEntryType.Warning, oEntree.EntryType);
+                StringAssert.Contains(oEntree.Message, "Titre : Titre journal");
+            }
+
+            [TestMethod]
+            public void Ajouter_BaseDeDonnees()
+            {
+                // Base préparée par run-tests.sh avec src/Logger.sql
+                string sConnexion = Environment.GetEnvironmentVariable("BOITEOUTILS_BDD");
+                Logger oLogger = new Logger(LOG_FORMAT.DATABASE, "logs", "journal", "Programme", "Acteur") { DatabaseConnectionString = sConnexion };
+                oLogger.AjouterErreur("Titre base", "Non configurée");
+                oLogger.IsDatabaseConfigured = true;
+                oLogger.AjouterErreur("Titre base", "Description", "Catégorie", "Autre");
+
+                using (MySqlConnection oConnexion = new MySqlConnection(sConnexion))
+                using (MySqlCommand oCommande = new MySqlCommand("SELECT NIVEAU, CATEGORIE, ACTEUR, DESCRIPTION, PROGRAMME FROM LOGS WHERE TITRE = 'Titre base'", oConnexion))
+                {
+                    oConnexion.Open();
+                    using (MySqlDataReader oLecteur = oCommande.ExecuteReader())
+                    {
+                        Assert.IsTrue(oLecteur.Read());
+                        Assert.AreEqual("ERREUR|Catégorie|Autre|Description|Programme", string.Join("|", Enumerable.Range(0, 5).Select(i => oLecteur.GetString(i))));
+                        Assert.IsFalse(oLecteur.Read());
+                    }
+                }
+            }
+
+            [TestMethod]
+            public void Ajouter_Desactive()
+            {
+                Logger oLogger = new Logger(LOG_FORMAT.CSV, "logs", "journal");
+                oLogger.Activer(false);
+                oLogger.AjouterInformation("Titre", "Description");
+                Assert.IsFalse(Directory.Exists("logs"));
             }
             #endregion
         }

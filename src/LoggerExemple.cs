@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BoiteOutils
 {
@@ -31,6 +33,31 @@ namespace BoiteOutils
             catch (ArgumentNullException oException)
             {
                 MessageBox.Show(oException.Message);
+            }
+        }
+
+        [TestClass]
+        public class Tests
+        {
+            [TestMethod]
+            public void BTN_Ajouter_Click_AsExpected()
+            {
+                using (LoggerExemple oFenetre = new LoggerExemple())
+                {
+                    oFenetre.Show();
+                    oFenetre.SAI_Format.SelectedItem = Logger.LOG_FORMAT.FICHIERTXT;
+                    oFenetre.SAI_Niveau.SelectedItem = Logger.LOG_NIVEAU.WARNING;
+                    oFenetre.SAI_Repertoire.Text = "exemple";
+                    oFenetre.SAI_Fichier.Text = "journal.txt";
+                    oFenetre.SAI_Titre.Text = "Titre saisi";
+                    oFenetre.SAI_Description.Text = "Description saisie";
+                    oFenetre.BTN_Ajouter.PerformClick();
+                }
+                string sJournal = File.ReadAllText(Path.Combine("exemple", "journal.txt"));
+                StringAssert.Contains(sJournal, "Niveau : WARNING");
+                StringAssert.Contains(sJournal, "Titre : Titre saisi");
+                StringAssert.Contains(sJournal, "Description : Description saisie");
+                Directory.Delete("exemple", true);
             }
         }
     }

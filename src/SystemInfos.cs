@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Security.Principal;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BoiteOutils
 {
@@ -41,6 +42,17 @@ namespace BoiteOutils
             catch
             {
                 return false;
+            }
+        }
+
+        [TestClass]
+        public class Tests
+        {
+            [TestMethod]
+            public void CurrentUser_CurrentApp_AsExpected()
+            {
+                Assert.AreEqual(Environment.UserName, CurrentUser());
+                Assert.IsFalse(string.IsNullOrWhiteSpace(CurrentApp()));
             }
         }
     }

@@ -723,6 +723,32 @@ namespace BoiteOutils.Compression
             } // Fin de la methode SevenZIP_Decompress_AsExpected
 
             #endregion Tests de la méthode SevenZIP_Decompress
+
+            [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod()]
+            public void SaveZipFile_UnZipFile_AsExpected()
+            {
+                File.WriteAllText("contenu.txt", "Contenu du zip");
+                Directory.CreateDirectory("extraction");
+
+                // L'extension .zip est ajoutée au nom, à la création comme à l'extraction
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(CompressionHelper.SaveZipFile("archive", new List<string> { "contenu.txt", "absent.txt" }, "secret"));
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(File.Exists("archive.zip"));
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsFalse(CompressionHelper.UnZipFile("archive", "extraction", "mauvais"));
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(CompressionHelper.UnZipFile("archive", "extraction", "secret"));
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual("Contenu du zip", File.ReadAllText(Path.Combine("extraction", "contenu.txt")));
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsFalse(CompressionHelper.UnZipFile("archive", "absent", "secret"));
+
+                File.Delete("contenu.txt");
+                File.Delete("archive.zip");
+                Directory.Delete("extraction", true);
+            }
+
+            [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod()]
+            public void SaveZipFile_SansFichier()
+            {
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsFalse(CompressionHelper.SaveZipFile("archive", new List<string> { "absent.txt" }));
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsFalse(File.Exists("archive.zip"));
+            }
         }
     }
 }

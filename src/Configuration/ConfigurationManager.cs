@@ -474,6 +474,10 @@ namespace BoiteOutils.Configuration
             [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod()]
             public void LoadConfiguration_NoContent()
             {
+                System.IO.File.WriteAllText("vide.xml", "  ");
+                ConfigurationManager oManager = new ConfigurationManager("vide.xml");
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(0, oManager.ConfigurationValues.Count);
+                System.IO.File.Delete("vide.xml");
             }
 
             /// <summary>
@@ -482,6 +486,12 @@ namespace BoiteOutils.Configuration
             [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod()]
             public void LoadConfiguration_AsExpected()
             {
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(3, oTestManager.ConfigurationValues.Count);
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual("1000000001", oTestManager.ConfigurationValues["idnat"]);
+                // Reload : les valeurs du fichier remplacent celles en mémoire
+                oTestManager.SetParam("idnat", "autre");
+                oTestManager.Reload();
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual("1000000001", oTestManager.GetParam("idnat"));
             }
             #endregion
 

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BoiteOutils.Controles
 {
@@ -129,5 +130,18 @@ namespace BoiteOutils.Controles
         }
 
         #endregion 
+
+        [TestClass]
+        public class Tests
+        {
+            [TestMethod]
+            public void AjouterExtension_AsExpected()
+            {
+                SelecteurFichier oSelecteur = new SelecteurFichier();
+                oSelecteur.AjouterExtension("xml", "Fichiers XML");
+                oSelecteur.AjouterExtension("txt", "Texte");
+                Assert.AreEqual("Fichiers XML (*.xml)|*.xml|Texte (*.txt)|*.txt", oSelecteur.moFilePicker.Filter);
+            }
+        }
     }
 }

@@ -54,19 +54,19 @@ namespace BoiteOutils.XML
             [TestMethod]
             public void GenerateXMLField_EmptyElementName()
             {
-                
+                Assert.AreEqual("<>valeur</>", GenerateXMLField(string.Empty, "valeur"));
             }
 
             [TestMethod]
             public void GenerateXMLField_EmptyValue()
             {
-                
+                Assert.AreEqual("<element></element>", GenerateXMLField("element", string.Empty));
             }
 
             [TestMethod]
             public void GenerateXMLField_AsExpected()
             {
-                
+                Assert.AreEqual("<element>valeur</element>", GenerateXMLField("element", "valeur"));
             }
         }
         #endregion
