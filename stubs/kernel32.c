@@ -32,13 +32,15 @@ static Fichier Fichier_Lire(const char *chemin)
 {
     Fichier f = { NULL, 0 };
     FILE *flux = fopen(chemin, "rb");
-    char ligne[4096];
+    char *ligne = NULL;
+    size_t capacite = 0;
     if (!flux) return f;
-    while (fgets(ligne, sizeof ligne, flux))
+    while (getline(&ligne, &capacite, flux) >= 0)
     {
         ligne[strcspn(ligne, "\r\n")] = 0;
         Fichier_Ajouter(&f, f.nombre, ligne);
     }
+    free(ligne);
     fclose(flux);
     return f;
 }
@@ -57,12 +59,12 @@ static void Fichier_Liberer(Fichier *f)
     free(f->lignes);
 }
 
-/* Copie texte (sans ses blancs de tête et de fin) dans nom, taille 1024 */
-static void Nettoyer(const char *debut, const char *fin, char *nom)
+/* Copie le texte de debut à fin, sans ses blancs de tête et de fin, dans nom (tronqué à taille) */
+static void Nettoyer(const char *debut, const char *fin, char *nom, int taille)
 {
     while (debut < fin && isspace((unsigned char)*debut)) debut++;
     while (fin > debut && isspace((unsigned char)fin[-1])) fin--;
-    size_t longueur = (size_t)(fin - debut) < 1023 ? (size_t)(fin - debut) : 1023;
+    int longueur = fin - debut < taille - 1 ? (int)(fin - debut) : taille - 1;
     memcpy(nom, debut, longueur);
     nom[longueur] = 0;
 }
@@ -73,7 +75,7 @@ static int EstSection(const char *ligne, char *nom)
     while (isspace((unsigned char)*ligne)) ligne++;
     const char *fin = strchr(ligne, ']');
     if (*ligne != '[' || !fin) return 0;
-    Nettoyer(ligne + 1, fin, nom);
+    Nettoyer(ligne + 1, fin, nom, 1024);
     return 1;
 }
 
@@ -83,7 +85,7 @@ static const char *EstClef(const char *ligne, char *nom)
     const char *egal = strchr(ligne, '=');
     char section[1024];
     if (!egal || *ligne == ';' || EstSection(ligne, section)) return NULL;
-    Nettoyer(ligne, egal, nom);
+    Nettoyer(ligne, egal, nom, 1024);
     return egal + 1;
 }
 
@@ -128,7 +130,7 @@ static int CopierListe(char *liste, int longueur, char *tampon, int taille)
 int GetPrivateProfileString(const char *section, const char *clef, const char *defaut, char *tampon, int taille, const char *chemin)
 {
     Fichier f = Fichier_Lire(chemin);
-    char nom[1024], valeur[1024], *liste = malloc(1);
+    char nom[1024], *liste = malloc(1);
     int longueur = 0, fin, debut = section ? ChercherSection(&f, section, &fin) : 0, resultat;
 
     if (!section || !clef)
@@ -147,10 +149,8 @@ int GetPrivateProfileString(const char *section, const char *clef, const char *d
     {
         int ligne = debut >= 0 ? ChercherClef(&f, debut, fin, clef) : -1;
         const char *texte = ligne >= 0 ? EstClef(f.lignes[ligne], nom) : (defaut ? defaut : "");
-        Nettoyer(texte, texte + strlen(texte), valeur);
-        resultat = taille > 0 ? (int)strlen(valeur) : 0;
-        if (resultat >= taille) resultat = taille - 1;
-        if (taille > 0) { memcpy(tampon, valeur, resultat); tampon[resultat] = 0; }
+        if (taille > 0) Nettoyer(texte, texte + strlen(texte), tampon, taille);
+        resultat = taille > 0 ? (int)strlen(tampon) : 0;
     }
     free(liste);
     Fichier_Liberer(&f);
@@ -160,11 +160,12 @@ int GetPrivateProfileString(const char *section, const char *clef, const char *d
 /* Le type de retour suit la déclaration C# (long) ; une valeur nulle signale un échec */
 long WritePrivateProfileString(const char *section, const char *clef, const char *valeur, const char *chemin)
 {
+    if (!section) return 0;
     Fichier f = Fichier_Lire(chemin);
-    char ligne[4096];
+    size_t taille = strlen(section) + (clef ? strlen(clef) : 0) + (valeur ? strlen(valeur) : 0) + 3;
+    char *ligne = malloc(taille);
     int fin, debut, position;
 
-    if (!section) { Fichier_Liberer(&f); return 0; }
     debut = ChercherSection(&f, section, &fin);
     position = debut >= 0 && clef ? ChercherClef(&f, debut, fin, clef) : -1;
 
@@ -180,7 +181,7 @@ long WritePrivateProfileString(const char *section, const char *clef, const char
     }
     else
     {
-        snprintf(ligne, sizeof ligne, "%s=%s", clef, valeur);
+        snprintf(ligne, taille, "%s=%s", clef, valeur);
         if (position >= 0)
         {
             free(f.lignes[position]);
@@ -194,13 +195,14 @@ long WritePrivateProfileString(const char *section, const char *clef, const char
         }
         else
         {
-            snprintf(ligne, sizeof ligne, "[%s]", section);
+            snprintf(ligne, taille, "[%s]", section);
             Fichier_Ajouter(&f, f.nombre, ligne);
-            snprintf(ligne, sizeof ligne, "%s=%s", clef, valeur);
+            snprintf(ligne, taille, "%s=%s", clef, valeur);
             Fichier_Ajouter(&f, f.nombre, ligne);
         }
     }
     long resultat = Fichier_Ecrire(&f, chemin);
     Fichier_Liberer(&f);
+    free(ligne);
     return resultat;
 }
