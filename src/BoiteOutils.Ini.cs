@@ -21,7 +21,7 @@ namespace BoiteOutils
         /// <param name="sValue"></param>
         /// <param name="sIniPath"></param>
         [DllImport("kernel32", EntryPoint = "WritePrivateProfileString")]
-        static extern long WritePrivateProfileString(string sSection, string sKey, string sValue, string sIniPath);
+        static extern bool WritePrivateProfileString(string sSection, string sKey, string sValue, string sIniPath);
 
         /// <summary>
         /// Fonction de lecture du fichier Ini
@@ -76,10 +76,10 @@ namespace BoiteOutils
             // Écriture de la data INI
             try
             {
-                // The return value of the API is ignored, so a write that fails inside Windows
-                // raises no error here; a null key deletes the key and a null value deletes the
-                // entry, as the API defines.
-                WritePrivateProfileString(sSection, sKey, sValue, sInitPath);
+                // A write refused by the API (read-only file, missing folder) raises an error; a
+                // null key deletes the key and a null value deletes the entry, as the API defines.
+                if (!WritePrivateProfileString(sSection, sKey, sValue, sInitPath))
+                    throw new IOException("Écriture impossible dans le fichier INI : " + sInitPath);
             }
             catch (Exception e)
             {
@@ -210,10 +210,10 @@ namespace BoiteOutils
                         // The list ends with an extra NUL, so one byte is dropped when something
                         // was read; with 0 bytes read nothing is dropped and the result is an
                         // empty string.
-                        sLineStream = System.Text.ASCIIEncoding.ASCII.GetString(tTabByteFlux, 0, iReturn - (iReturn > 0 ? 1 : 0));
+                        sLineStream = Encoding.Default.GetString(tTabByteFlux, 0, iReturn - (iReturn > 0 ? 1 : 0));
                         // Each name comes back ending with its own NUL, so every name becomes one
-                        // line; the bytes are decoded as ASCII, so any character above 127 becomes
-                        // '?'.
+                        // line; the bytes are decoded with the system's ANSI code page, as the API
+                        // wrote them.
                         sInitFileContent = sLineStream.Replace("\0", System.Environment.NewLine);
                         break;
                     }
@@ -277,6 +277,12 @@ namespace BoiteOutils
                 Ini.Ecrit("TestSection", "TestKey", "TestValue", string.Empty);
             }
 
+            [TestMethod, ExpectedException(typeof(Exception))]
+            public void Ecrit_DossierAbsent()
+            {
+                Ini.Ecrit("TestSection", "TestKey", "TestValue", Path.GetFullPath(Path.Combine("absent", "Test.ini")));
+            }
+
             [TestMethod]
             public void Lit_EmptySection()
             {
@@ -322,10 +328,12 @@ namespace BoiteOutils
                 Ini.Ecrit("TestSection3", "TestKey3", "TestValue3", CONST_INI_PATH);
                 Ini.Ecrit("TestSection2", "TestKey2", "TestValue2", CONST_INI_PATH);
                 Ini.Ecrit("TestSection", "TestKey", "TestValue", CONST_INI_PATH);
+                Ini.Ecrit("Été", "Clé", "Valeur", CONST_INI_PATH);
 
                 string sDonnees = Ini.LitSections(CONST_INI_PATH);
 
                 Assert.IsFalse(string.IsNullOrWhiteSpace(sDonnees));
+                Assert.IsTrue(sDonnees.Contains("Été"));
                 Assert.IsTrue(sDonnees.Contains("TestSection3"));
                 Assert.IsTrue(sDonnees.Contains("TestSection2"));
                 Assert.IsTrue(sDonnees.Contains("TestSection"));

@@ -37,7 +37,8 @@ namespace BoiteOutils
             JAU_Maximum = en_V_JaugeMaximum;
             JAU_TypeAffichage = cl_V_TypeAffichage;
 
-            // A new window is made on every call; a window opened before is not closed here.
+            // A new window is made on every call; a window opened before is closed first.
+            if (cl_Fenetre != null && !cl_Fenetre.IsDisposed) cl_Fenetre.Close();
             cl_Fenetre = new FRM_JaugeExterne();
             cl_Fenetre.Initialiser(JAU_Titre, JAU_Minimum, JAU_Maximum, cl_V_FormParent, cl_V_TypeAffichage);
         }

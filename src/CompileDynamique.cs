@@ -33,13 +33,13 @@ namespace BoiteOutils
 				Fichiers reference = new Fichiers( ch_V_EmplacementReferences );
 				
 				reference.Lire();
-				// The references file holds assembly names separated by '|'; entries are not
-				// trimmed, so a trailing newline becomes part of the last name.
+				// The references file holds assembly names separated by '|'; spaces and line breaks
+				// around each name are trimmed.
 				string[] references = reference.Contenu.Split( '|' );
 				
 				foreach(string item in references)
 				{
-					parameters.ReferencedAssemblies.Add(item);
+					parameters.ReferencedAssemblies.Add(item.Trim());
 				}
 				
 				Fichiers _scriptASource = new Fichiers( ch_V_EmplacementClasse );
@@ -78,6 +78,9 @@ namespace BoiteOutils
 				File.WriteAllText("references.txt", "System.dll|System.Core.dll");
 				// Les entités sont remplacées avant la compilation : &lt; devient <
 				File.WriteAllText("script.cs", "using System.Linq; namespace Essai { public static class Script { public static string Texte() { return string.Concat(new System.Collections.Generic.List&lt;string&gt; { \"a\", \"b\" }.Select(s => s.ToUpper())); } } }");
+				Assert.AreEqual("AB", CompileString("script.cs", "references.txt", "Essai.Script", "Texte"));
+				// Espaces autour des séparateurs et saut de ligne final
+				File.WriteAllText("references.txt", "System.dll | System.Core.dll" + Environment.NewLine);
 				Assert.AreEqual("AB", CompileString("script.cs", "references.txt", "Essai.Script", "Texte"));
 
 				File.WriteAllText("script.cs", "public class Script { erreur }");

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Threading;
 
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -40,7 +42,7 @@ namespace BoiteOutils
         public static string DateDuJourFormatBDD()
         {
             string strDate = string.Empty;
-            strDate = DateTime.Today.ToString("dd/MM/yyyy");
+            strDate = DateTime.Today.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
             strDate = strDate.Substring(6, 4) + '-' + strDate.Substring(3, 2) + '-' + strDate.Substring(0, 2);
 			
             return strDate;
@@ -91,6 +93,11 @@ namespace BoiteOutils
             public void DateDuJourFormatBDD_AsExpected()
             {
                 Assert.AreEqual(DateTime.Now.ToString("yyyy-MM-dd"), DateDuJourFormatBDD());
+                // Le calendrier bouddhiste thaï ne change pas l'année pour la base
+                CultureInfo oCulture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("th-TH");
+                try { Assert.AreEqual(DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), DateDuJourFormatBDD()); }
+                finally { Thread.CurrentThread.CurrentCulture = oCulture; }
             }
 
             [TestMethod]

@@ -17,39 +17,41 @@ namespace BoiteOutils
 			{
 				if ( !ExtensionString.EstVide( ch_V_RepertoireExe ) && !ExtensionString.EstVide( ch_V_NomExe ))
 				{
-					Process p = new Process();
-					p.StartInfo.FileName = Path.Combine( ch_V_RepertoireExe, ch_V_NomExe );
-					p.StartInfo.WorkingDirectory = ch_V_RepertoireExe ;
-					
-					if ( !ExtensionString.EstVide(  ch_V_Argument ))
+					using (Process p = new Process())
 					{
-						p.StartInfo.Arguments = ch_V_Argument;
-					}
+						p.StartInfo.FileName = Path.Combine( ch_V_RepertoireExe, ch_V_NomExe );
+						p.StartInfo.WorkingDirectory = ch_V_RepertoireExe ;
 					
-					bool bo_Started = p.Start();
-					
-					if ( bo_AttenteFinExe == true )
-					{
-						p.WaitForExit();
-					}
-					
-					if ( bo_Started == false ) throw new Exception( "Erreur, Impossible de lancer l'application. | " );
-					
-					// Chemin d'accès à un fichier ??
-					if ( bo_V_AttenteFinFichierDansArgument )
-					{
-						// Quotes are stripped, so the argument must be exactly one file path for
-						// this wait to work.
-						string fileName = ch_V_Argument.Replace("\"", "");
-						
-						// A file that does not exist is not waited for.
-						if ( !File.Exists( fileName )) return;
-
-						// Repeats until the launched program releases the file, checked by an
-						// exclusive open.
-						while(true)
+						if ( !ExtensionString.EstVide(  ch_V_Argument ))
 						{
-							if ( !ExtensionFile.EstOuvert( fileName )) return;
+							p.StartInfo.Arguments = ch_V_Argument;
+						}
+					
+						bool bo_Started = p.Start();
+					
+						if ( bo_AttenteFinExe == true )
+						{
+							p.WaitForExit();
+						}
+					
+						if ( bo_Started == false ) throw new Exception( "Erreur, Impossible de lancer l'application. | " );
+					
+						// Chemin d'accès à un fichier ??
+						if ( bo_V_AttenteFinFichierDansArgument )
+						{
+							// Quotes are stripped, so the argument must be exactly one file path for
+							// this wait to work.
+							string fileName = ch_V_Argument.Replace("\"", "");
+						
+							// A file that does not exist is not waited for.
+							if ( !File.Exists( fileName )) return;
+
+							// Repeats until the launched program releases the file, checked by an
+							// exclusive open.
+							while(true)
+							{
+								if ( !ExtensionFile.EstOuvert( fileName )) return;
+							}
 						}
 					}
 				}
@@ -77,14 +79,16 @@ namespace BoiteOutils
 
 		public static void RunAs( string ch_V_NomExe, string ch_V_RepertoireExe, string username, string password )
 		{
-			Process process = new Process();
-			process.StartInfo.FileName = ch_V_NomExe;
-			process.StartInfo.WorkingDirectory = ch_V_RepertoireExe;
-			process.StartInfo.UserName = username;
-			process.StartInfo.Password = MakeSecureString(password);
-			// ProcessStartInfo requires UseShellExecute to be false when a user name is given.
-			process.StartInfo.UseShellExecute = false;
-			process.Start();
+			using (Process process = new Process())
+			{
+				process.StartInfo.FileName = ch_V_NomExe;
+				process.StartInfo.WorkingDirectory = ch_V_RepertoireExe;
+				process.StartInfo.UserName = username;
+				process.StartInfo.Password = MakeSecureString(password);
+				// ProcessStartInfo requires UseShellExecute to be false when a user name is given.
+				process.StartInfo.UseShellExecute = false;
+				process.Start();
+			}
 		}
 		
 		public static SecureString MakeSecureString(string text)

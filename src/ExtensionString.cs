@@ -298,6 +298,8 @@ namespace BoiteOutils
         public static string Fichier_RecupereExtension(this string ch_T_ChaineInitiale)
         {
             int position = ch_T_ChaineInitiale.LastIndexOf('.') + 1;
+            // Sans point dans le nom du fichier, il n'y a pas d'extension
+            if (position <= ch_T_ChaineInitiale.LastIndexOf(@"\") + 1) return "";
             string resultat = ch_T_ChaineInitiale.Substring(position, ch_T_ChaineInitiale.Length - position);
             return resultat;
         }
@@ -323,6 +325,8 @@ namespace BoiteOutils
         {
             int debutNom = ch_T_ChaineInitiale.LastIndexOf(@"\") + 1;
             int debutExtension = ch_T_ChaineInitiale.LastIndexOf('.');
+            // Sans point dans le nom du fichier, le nom va jusqu'au bout
+            if (debutExtension < debutNom) debutExtension = ch_T_ChaineInitiale.Length;
             string resultat = ch_T_ChaineInitiale.Substring(debutNom, debutExtension - debutNom);
             return resultat;
         }
@@ -756,7 +760,7 @@ namespace BoiteOutils
             if (string.IsNullOrWhiteSpace(ch_Chaine))
                 return null;
 
-            int Debut = ch_Chaine.IndexOf(ch_ChaineDebut, StringComparison.CurrentCultureIgnoreCase);
+            int Debut = ch_Chaine.IndexOf(ch_ChaineDebut, cl_TypeComparaison);
 
             if (Debut < 0)
                 return null;
@@ -764,7 +768,7 @@ namespace BoiteOutils
             //Si ch_ChaineDebut est trouvé
             Debut += ch_ChaineDebut.Length;
 
-            int Fin = ch_Chaine.IndexOf(ch_ChaineFin, StringComparison.CurrentCultureIgnoreCase);
+            int Fin = ch_Chaine.IndexOf(ch_ChaineFin, Debut, cl_TypeComparaison);
 
             if (Fin < Debut || Fin < 0)
                 Fin = ch_Chaine.Length;
@@ -1000,6 +1004,11 @@ namespace BoiteOutils
                 Assert.AreEqual("fichier", sChemin.Fichier_RecupereNom());
                 Assert.AreEqual(@"C:\rep\", sChemin.Fichier_RecupereChemin());
                 Assert.AreEqual(@"C:\rep\fichier.csv", sChemin.Fichier_ModifieExtension("csv"));
+                // Le point d'un nom de répertoire n'est pas une extension
+                sChemin = @"C:\rep.v2\fichier";
+                Assert.AreEqual("", sChemin.Fichier_RecupereExtension());
+                Assert.AreEqual("fichier", sChemin.Fichier_RecupereNom());
+                Assert.AreEqual(@"C:\rep.v2\fichier.csv", sChemin.Fichier_ModifieExtension("csv"));
             }
 
             [TestMethod]
@@ -1031,7 +1040,8 @@ namespace BoiteOutils
             [TestMethod]
             public void Substring_AsExpected()
             {
-                Assert.AreEqual("texte", "<A>texte</a>".Substring("<a>", "</a>"));
+                Assert.AreEqual("texte", "<A>texte</a>".Substring("<a>", "</a>", StringComparison.CurrentCultureIgnoreCase));
+                Assert.AreEqual("texte", "</a><a>texte</a>".Substring("<a>", "</a>"));
                 Assert.AreEqual("texte", "<a>texte".Substring("<a>", "</a>"));
                 Assert.IsNull("texte".Substring("<a>", "</a>"));
             }

@@ -104,13 +104,15 @@ namespace BoiteOutils
                 // leaving trailing bytes.
                 if (File.Exists(Emplacement)) File.Delete(Emplacement);
 
-                FileStream MonFlux = new FileStream(Emplacement, FileMode.OpenOrCreate);
                 // With Encoding.UTF8, StreamWriter writes a byte-order mark at the start of the
-                // new file.
-                StreamWriter EcriveurDeFlux = new StreamWriter(MonFlux, _encodeur);
-                EcriveurDeFlux.Write(Contenu);
-                EcriveurDeFlux.Close();
-                MonFlux.Close();
+                // new file. Both streams are closed even when the write fails.
+                using (FileStream MonFlux = new FileStream(Emplacement, FileMode.OpenOrCreate))
+                using (StreamWriter EcriveurDeFlux = new StreamWriter(MonFlux, _encodeur))
+                {
+                    EcriveurDeFlux.Write(Contenu);
+                    EcriveurDeFlux.Close();
+                    MonFlux.Close();
+                }
             }
             catch (Exception e)
             {
@@ -143,11 +145,13 @@ namespace BoiteOutils
             {
                 // Append creates the file when it is missing and writes after the existing
                 // content.
-                FileStream MonFlux = new FileStream(Emplacement, FileMode.Append);
-                StreamWriter EcriveurDeFlux = new StreamWriter(MonFlux, _encodeur);
-                EcriveurDeFlux.Write(Contenu);
-                EcriveurDeFlux.Close();
-                MonFlux.Close();
+                using (FileStream MonFlux = new FileStream(Emplacement, FileMode.Append))
+                using (StreamWriter EcriveurDeFlux = new StreamWriter(MonFlux, _encodeur))
+                {
+                    EcriveurDeFlux.Write(Contenu);
+                    EcriveurDeFlux.Close();
+                    MonFlux.Close();
+                }
             }
             catch (Exception e)
             {

@@ -18,8 +18,8 @@ namespace BoiteOutils
 				byte[] _Brut;
 				_Brut = _T_Memoire.ToArray();
 				// ToArray copies the whole buffer whatever the current Position; the bytes are
-				// decoded with the system's ANSI code page.
-				return Encoding.Default.GetString(_Brut);
+				// decoded with the encoding of their byte-order mark, else the system's ANSI code page.
+				return new StreamReader(new MemoryStream(_Brut), Encoding.Default, true).ReadToEnd();
 			}
 			catch (Exception e)
 			{
@@ -58,7 +58,7 @@ namespace BoiteOutils
 				byte[] _Brut;
 				_Brut = _Memoire.ToArray();
 				// Same decoding as ExtensionMemoryStream.GetString.
-				return Encoding.Default.GetString(_Brut);
+				return new StreamReader(new MemoryStream(_Brut), Encoding.Default, true).ReadToEnd();
 			}
 			catch (Exception e)
 			{
@@ -76,6 +76,10 @@ namespace BoiteOutils
 				oDocument.LoadXml("<racine><valeur>texte</valeur></racine>");
 				StringAssert.Contains(oDocument.GetString(), "<valeur>texte</valeur>");
 				Assert.AreEqual(oDocument.GetString(), oDocument.GetStream().GetString());
+				// Save écrit l'encodage déclaré, avec sa marque d'ordre des octets
+				oDocument.LoadXml("<?xml version=\"1.0\" encoding=\"utf-16\"?><valeur>été</valeur>");
+				StringAssert.StartsWith(oDocument.GetString(), "<?xml");
+				StringAssert.EndsWith(oDocument.GetString(), "<valeur>été</valeur>");
 			}
 		}
 	}

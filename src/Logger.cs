@@ -50,6 +50,7 @@ namespace BoiteOutils
         public string FichierRepertoire { get; set; }
         public string FichierNom { get; set; }
         private string _sMissingText;
+        private readonly object _oVerrou = new object();
 
         public static Logger Instance { get; private set; }
 
@@ -63,10 +64,10 @@ namespace BoiteOutils
             // Null, empty and whitespace-only values are all rejected, since a path is built from
             // both.
             if (string.IsNullOrWhiteSpace(ch_V_FichierRepertoire))
-                throw new ArgumentNullException("Le répertoire du fichier est vide");
+                throw new ArgumentNullException(nameof(ch_V_FichierRepertoire), "Le répertoire du fichier est vide");
 
             if (string.IsNullOrWhiteSpace(ch_V_FichierNom))
-                throw new ArgumentNullException("Le nom du fichier est vide");
+                throw new ArgumentNullException(nameof(ch_V_FichierNom), "Le nom du fichier est vide");
 
             _bActive = true;
 
@@ -141,41 +142,44 @@ namespace BoiteOutils
                 // entry's values.
                 if (!_bActive) return;
 
-                // The entry is passed to the writers through instance properties, so concurrent
-                // calls on one Logger can mix fields from different entries.
-                Niveau = eLevel;
-                Titre = sTitle;
-                Description = sDescription;
-                Categorie = sCategory;
-
-                switch (Format)
+                // The entry is passed to the writers through instance properties, so calls on one
+                // Logger take its lock in turn and each entry keeps its own fields.
+                lock (_oVerrou)
                 {
-                    case LOG_FORMAT.CONSOLE:
-                        CONSOLE_pg_Ajouter(sActor);
-                        break;
+                    Niveau = eLevel;
+                    Titre = sTitle;
+                    Description = sDescription;
+                    Categorie = sCategory;
 
-                    case LOG_FORMAT.CSV:
-                        CSV_pg_Ajouter(sActor);
-                        break;
+                    switch (Format)
+                    {
+                        case LOG_FORMAT.CONSOLE:
+                            CONSOLE_pg_Ajouter(sActor);
+                            break;
 
-                    case LOG_FORMAT.HTML:
-                        HTML_pg_Ajouter(sActor);
-                        break;
+                        case LOG_FORMAT.CSV:
+                            CSV_pg_Ajouter(sActor);
+                            break;
 
-                    case LOG_FORMAT.WINDOWS_JOURNAL:
-                        JOURNALWINDOWS_pg_Ajouter(sActor);
-                        break;
+                        case LOG_FORMAT.HTML:
+                            HTML_pg_Ajouter(sActor);
+                            break;
 
-                    case LOG_FORMAT.FICHIERTXT:
-                        LogFichier(sActor);
-                        break;
+                        case LOG_FORMAT.WINDOWS_JOURNAL:
+                            JOURNALWINDOWS_pg_Ajouter(sActor);
+                            break;
 
-                    case LOG_FORMAT.DATABASE:
-                        // With IsDatabaseConfigured false, DATABASE entries are dropped without
-                        // notice.
-                        if (IsDatabaseConfigured)
-                            LogDatabase(sActor);
-                        break;
+                        case LOG_FORMAT.FICHIERTXT:
+                            LogFichier(sActor);
+                            break;
+
+                        case LOG_FORMAT.DATABASE:
+                            // With IsDatabaseConfigured false, DATABASE entries are dropped without
+                            // notice.
+                            if (IsDatabaseConfigured)
+                                LogDatabase(sActor);
+                            break;
+                    }
                 }
             }
             catch (Exception)
@@ -265,10 +269,11 @@ namespace BoiteOutils
 
         private void CSV_pg_Concatene(ref string sLine, string sValueToAdd)
         {
-            // Only values holding a line break are quoted; a value containing ';' or '"' is
-            // written as is and shifts or breaks the columns.
-            if (sValueToAdd.Contains(Environment.NewLine))
-                sValueToAdd = "\"" + sValueToAdd + "\"";
+            // A null value is written as an empty column. Values holding a line break, ';' or '"'
+            // are quoted, with each '"' doubled.
+            sValueToAdd = sValueToAdd ?? "";
+            if (sValueToAdd.Contains(Environment.NewLine) || sValueToAdd.Contains(";") || sValueToAdd.Contains("\""))
+                sValueToAdd = "\"" + sValueToAdd.Replace("\"", "\"\"") + "\"";
 
             if (sLine != "") sLine = sLine + ";";
 
@@ -315,9 +320,10 @@ namespace BoiteOutils
 
         private void HTML_pg_Concatene(ref string ch_A_Ligne, string ch_V_ValeurAjout)
         {
-            // Values are inserted as is, with no HTML encoding, so markup in a title or
-            // description becomes part of the page.
-            ch_A_Ligne = ch_A_Ligne + "<td>" + ch_V_ValeurAjout + "</td>";
+            // '&', '<' and '>' are encoded so markup in a value is shown as text; '<' and '>' take
+            // numeric entities, which Fichiers.Contenu does not turn back into characters when
+            // Ecrire reads the page again.
+            ch_A_Ligne = ch_A_Ligne + "<td>" + (ch_V_ValeurAjout ?? "").Replace("&", "&amp;").Replace("<", "&#60;").Replace(">", "&#62;") + "</td>";
         }
 
         /// <summary>
@@ -558,8 +564,8 @@ namespace BoiteOutils
                     }
                     else
                     {
-                        // If the file cannot be read nothing is saved, yet _sMissingText is still
-                        // cleared below, so any pending text is dropped for HTML.
+                        // Lire throws rather than return false when the file cannot be read, so the
+                        // catch below keeps the pending text.
                         if (oFichier.Lire())
                         {
                             //----------------------------------------------------------//
@@ -706,12 +712,31 @@ namespace BoiteOutils
                 Logger oLogger = new Logger(LOG_FORMAT.CSV, "logs", "journal", "Programme", "Acteur");
                 oLogger.AjouterWarning("Titre", "Description", "Catégorie");
                 oLogger.AjouterErreur("Titre 2", "Description 2", "", "Autre");
+                oLogger.AjouterInformation("Titre 3", "Dit \"oui\"; puis non");
 
                 string[] asLignes = File.ReadAllText(Path.Combine("logs", "journal.csv"), Encoding.Default).Split(new[] { Environment.NewLine }, StringSplitOptions.None);
-                Assert.AreEqual(3, asLignes.Length);
+                Assert.AreEqual(4, asLignes.Length);
                 Assert.AreEqual("Date Heure;Niveau;Catégorie;Acteur;Titre;Description;Programme", asLignes[0]);
                 StringAssert.EndsWith(asLignes[1], ";WARNING;Catégorie;Acteur;Titre;Description;Programme");
                 StringAssert.EndsWith(asLignes[2], ";ERREUR;;Autre;Titre 2;Description 2;Programme");
+                StringAssert.EndsWith(asLignes[3], ";Titre 3;\"Dit \"\"oui\"\"; puis non\";Programme");
+            }
+
+            [TestMethod]
+            public void Ajouter_Concurrent()
+            {
+                // Deux fils sur la même instance : aucune entrée n'est perdue ni mêlée à une autre
+                Logger oLogger = new Logger(LOG_FORMAT.CSV, "logs", "journal", "Programme", "Acteur");
+                Action<string> oAjouter = sTexte => { for (int i = 0; i < 200; i++) oLogger.AjouterInformation(sTexte, sTexte); };
+                Thread oFil = new Thread(() => oAjouter("A"));
+                oFil.Start();
+                oAjouter("B");
+                oFil.Join();
+
+                string[] asLignes = File.ReadAllLines(Path.Combine("logs", "journal.csv"), Encoding.Default);
+                Assert.AreEqual("Date Heure;Niveau;Catégorie;Acteur;Titre;Description;Programme", asLignes[0]);
+                Assert.AreEqual(200, asLignes.Count(sLigne => sLigne.EndsWith(";A;A;Programme")));
+                Assert.AreEqual(200, asLignes.Count(sLigne => sLigne.EndsWith(";B;B;Programme")));
             }
 
             [TestMethod]
@@ -720,6 +745,7 @@ namespace BoiteOutils
                 Logger oLogger = new Logger(LOG_FORMAT.HTML, "logs", "journal", "Programme", "Acteur");
                 oLogger.AjouterErreur("Titre 1", "Description 1");
                 oLogger.AjouterErreur("Titre 2", "Description 2");
+                oLogger.AjouterWarning("<b>Titre</b>", "a & b");
                 oLogger.AjouterInformation("Titre 3", "Description 3");
 
                 string sPage = File.ReadAllText(Path.Combine("logs", "journal.htm"), Encoding.Default);
@@ -727,6 +753,7 @@ namespace BoiteOutils
                 StringAssert.Contains(sPage, "<!-- AVANT-TOTALINFORMATION-->1<!-- APRES-TOTALINFORMATION-->");
                 StringAssert.Contains(sPage, "<td>Titre 2</td><td>Description 2</td><td>Programme</td></tr></table><!--ERREUR-->");
                 StringAssert.Contains(sPage, "<td>Titre 3</td><td>Description 3</td><td>Programme</td></tr></table><!--INFORMATION-->");
+                StringAssert.Contains(sPage, "<td>&#60;b&#62;Titre&#60;/b&#62;</td><td>a &amp; b</td>");
             }
 
             [TestMethod]

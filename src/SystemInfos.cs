@@ -15,6 +15,7 @@ namespace BoiteOutils
             WindowsIdentity user = WindowsIdentity.GetCurrent();
             WindowsPrincipal principal = new WindowsPrincipal(user);
             string userName = principal.Identity.Name;
+            user.Dispose();
             userName = userName.Substring(userName.LastIndexOf('\\') + 1);
             return userName;
         }

@@ -157,8 +157,8 @@ int GetPrivateProfileString(const char *section, const char *clef, const char *d
     return resultat;
 }
 
-/* Le type de retour suit la déclaration C# (long) ; une valeur nulle signale un échec */
-long WritePrivateProfileString(const char *section, const char *clef, const char *valeur, const char *chemin)
+/* Une valeur nulle signale un échec */
+int WritePrivateProfileString(const char *section, const char *clef, const char *valeur, const char *chemin)
 {
     if (!section) return 0;
     Fichier f = Fichier_Lire(chemin);
@@ -201,7 +201,7 @@ long WritePrivateProfileString(const char *section, const char *clef, const char
             Fichier_Ajouter(&f, f.nombre, ligne);
         }
     }
-    long resultat = Fichier_Ecrire(&f, chemin);
+    int resultat = Fichier_Ecrire(&f, chemin);
     Fichier_Liberer(&f);
     free(ligne);
     return resultat;

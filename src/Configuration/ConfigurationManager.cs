@@ -85,8 +85,8 @@ namespace BoiteOutils.Configuration
                     try
                     {
                         // AddOrUpdate returns the value written by this call, here always sValue,
-                        // so the comparison confirms the write.
-                        bSuccess = sValue.Equals(ConfigurationValues.AddOrUpdate(sKey, sValue, (key, oldValue) => sValue), StringComparison.OrdinalIgnoreCase);
+                        // so the comparison confirms the write, null included.
+                        bSuccess = string.Equals(sValue, ConfigurationValues.AddOrUpdate(sKey, sValue, (key, oldValue) => sValue), StringComparison.OrdinalIgnoreCase);
                     }
                     catch { bSuccess = false; }
                 else

@@ -15,7 +15,7 @@ namespace BoiteOutils.XML
         /// <returns>XML Fields</returns>
         public static string GenerateXMLField(string sElementName, string sValue)
         {
-            return string.Format("<{0}>{1}</{0}>", sElementName, sValue);
+            return string.Format("<{0}>{1}</{0}>", sElementName, System.Security.SecurityElement.Escape(sValue));
         }
 
         #region Tests
@@ -67,6 +67,7 @@ namespace BoiteOutils.XML
             public void GenerateXMLField_AsExpected()
             {
                 Assert.AreEqual("<element>valeur</element>", GenerateXMLField("element", "valeur"));
+                Assert.AreEqual("<element>a &amp; &lt;b&gt;</element>", GenerateXMLField("element", "a & <b>"));
             }
         }
         #endregion
