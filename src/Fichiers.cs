@@ -108,11 +108,7 @@ namespace BoiteOutils
                 // new file. Both streams are closed even when the write fails.
                 using (FileStream MonFlux = new FileStream(Emplacement, FileMode.OpenOrCreate))
                 using (StreamWriter EcriveurDeFlux = new StreamWriter(MonFlux, _encodeur))
-                {
                     EcriveurDeFlux.Write(Contenu);
-                    EcriveurDeFlux.Close();
-                    MonFlux.Close();
-                }
             }
             catch (Exception e)
             {
@@ -147,11 +143,7 @@ namespace BoiteOutils
                 // content.
                 using (FileStream MonFlux = new FileStream(Emplacement, FileMode.Append))
                 using (StreamWriter EcriveurDeFlux = new StreamWriter(MonFlux, _encodeur))
-                {
                     EcriveurDeFlux.Write(Contenu);
-                    EcriveurDeFlux.Close();
-                    MonFlux.Close();
-                }
             }
             catch (Exception e)
             {

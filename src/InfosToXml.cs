@@ -54,11 +54,8 @@ namespace BoiteOutils
 				MemoryStream _Memoire;
 				_Memoire = new MemoryStream();
 				_Memoire = XmlDoc.GetStream();
-				
-				byte[] _Brut;
-				_Brut = _Memoire.ToArray();
 				// Same decoding as ExtensionMemoryStream.GetString.
-				return new StreamReader(new MemoryStream(_Brut), Encoding.Default, true).ReadToEnd();
+				return _Memoire.GetString();
 			}
 			catch (Exception e)
 			{
