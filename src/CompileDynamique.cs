@@ -28,7 +28,7 @@ namespace BoiteOutils
 		{
 			try
 			{
-				CSharpCodeProvider provider = new CSharpCodeProvider();
+				using CSharpCodeProvider provider = new CSharpCodeProvider();
 				CompilerParameters parameters = new CompilerParameters();
 				Fichiers reference = new Fichiers( ch_V_EmplacementReferences );
 				

@@ -80,11 +80,12 @@ namespace BoiteOutils
 		public static void RunAs( string ch_V_NomExe, string ch_V_RepertoireExe, string username, string password )
 		{
 			using (Process process = new Process())
+			using (SecureString motDePasse = MakeSecureString(password))
 			{
 				process.StartInfo.FileName = ch_V_NomExe;
 				process.StartInfo.WorkingDirectory = ch_V_RepertoireExe;
 				process.StartInfo.UserName = username;
-				process.StartInfo.Password = MakeSecureString(password);
+				process.StartInfo.Password = motDePasse;
 				// ProcessStartInfo requires UseShellExecute to be false when a user name is given.
 				process.StartInfo.UseShellExecute = false;
 				process.Start();
