@@ -179,16 +179,16 @@ namespace BoiteOutils
             int intJour = intFP + 28 - (31 * (intMois / 4));
 
             // This is Easter Sunday; the next line moves it to Easter Monday.
-            DateTime ret = new DateTime( da_T_DateReference.Year, intMois, intJour );
+            DateTime jourPaques = new DateTime( da_T_DateReference.Year, intMois, intJour );
 
-            ret = ret.AddDays( 1 );
+            jourPaques = jourPaques.AddDays( 1 );
 
             // Counted from the Monday: +38 is the Thursday 39 days after Easter Sunday, and +49 is
             // Whit Monday.
-            DateTime jourAscension = ret.AddDays( 38 );
-            DateTime jourPentecote = ret.AddDays( 49 );
+            DateTime jourAscension = jourPaques.AddDays( 38 );
+            DateTime jourPentecote = jourPaques.AddDays( 49 );
 
-            tada_LesJoursFeries.Add( ret );               // Lundi de Pâques
+            tada_LesJoursFeries.Add( jourPaques );        // Lundi de Pâques
             tada_LesJoursFeries.Add( jourAscension ); // Ascension
             tada_LesJoursFeries.Add( jourPentecote ); // Pentecôte
 
@@ -206,8 +206,8 @@ namespace BoiteOutils
         public static string AddLeadingZero(
               string date)
         {
-            DateTime oivd;
-            if (!DateTime.TryParse(date, out oivd))
+            DateTime oDate;
+            if (!DateTime.TryParse(date, out oDate))
                 throw new FormatException("DateHelper.FixDate : Input string is not a correct date");
 
             // Only a one-digit first field is padded: "5/12/2013" becomes "05/12/2013", but the

@@ -380,11 +380,11 @@ namespace BoiteOutils
         /// Renvoi la balise <!-- AVANT-TOTALERREUR-->0<!--APRES-TOTALERREUR-->
         /// </summary>
         /// <param name="enum_V_Niveau"></param>
-        /// <param name="en_V_Niveau"></param>
+        /// <param name="en_V_Total"></param>
         /// <returns></returns>
-        private string HTML_fgch_TotalParNiveauEcrit(LOG_NIVEAU enum_V_Niveau, int en_V_Niveau)
+        private string HTML_fgch_TotalParNiveauEcrit(LOG_NIVEAU enum_V_Niveau, int en_V_Total)
         {
-            return HTML_fgch_TotalParNiveauBalise(enum_V_Niveau, true) + en_V_Niveau.ToString() + HTML_fgch_TotalParNiveauBalise(enum_V_Niveau, false);
+            return HTML_fgch_TotalParNiveauBalise(enum_V_Niveau, true) + en_V_Total.ToString() + HTML_fgch_TotalParNiveauBalise(enum_V_Niveau, false);
         }
 
         /// <summary>
