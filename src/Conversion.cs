@@ -33,8 +33,7 @@ namespace BoiteOutils
             }
             catch
             {
-                DateTime nil = new DateTime();
-                return nil;
+                return new DateTime();
             }
         }
 

@@ -97,11 +97,9 @@ namespace BoiteOutils
 			// Copies every character; a null text throws. The caller owns the returned
 			// SecureString and should dispose it.
 			SecureString str = new SecureString();
-			string source = text;
-			for ( int i = 0 ; i < source.Length ; i++ )
+			for ( int i = 0 ; i < text.Length ; i++ )
 			{
-				char c = source[i];
-				str.AppendChar(c);
+				str.AppendChar(text[i]);
 			}
 			return str;
 		}

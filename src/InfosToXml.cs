@@ -52,7 +52,6 @@ namespace BoiteOutils
 			try
 			{
 				MemoryStream _Memoire;
-				_Memoire = new MemoryStream();
 				_Memoire = XmlDoc.GetStream();
 				// Same decoding as ExtensionMemoryStream.GetString.
 				return _Memoire.GetString();

@@ -120,7 +120,7 @@ namespace BoiteOutils.Controles
 
             if (moFilePicker.ShowDialog() == DialogResult.OK)
             {
-                this.CheminFichier = moFilePicker.FileName.ToString();
+                this.CheminFichier = moFilePicker.FileName;
                 this.SAI_CheminFichier.Text = this.CheminFichier;
 
                 // Raised only on OK; a cancel leaves CheminFichier and the text box unchanged.

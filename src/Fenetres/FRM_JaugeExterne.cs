@@ -103,7 +103,7 @@ namespace BoiteOutils.Fenetres
             // Going one step past the target and back makes the bar draw the value at once rather
             // than easing towards it; at the maximum there is no step past it.
             JAU_Progression.Value = Math.Min(iValue + 1, JAU_Progression.Maximum);
-            JAU_Progression.Value = (iValue);
+            JAU_Progression.Value = iValue;
 
             switch (meTypeAffichage)
             {
@@ -113,11 +113,11 @@ namespace BoiteOutils.Fenetres
                 case JaugeExterne.TypeAffichage.POURCENTAGE:
                     // Minimum 0, Maximum 200 and Value 5 give 2.5, truncated to 2 and shown as "02
                     // %". The "00" format only pads to two digits, so 100 shows "100 %".
-                    int iPourcent = (int)(((double)(JAU_Progression.Value - JAU_Progression.Minimum) / (double)(JAU_Progression.Maximum - JAU_Progression.Minimum)) * 100);
+                    int iPourcent = (int)(((double)(JAU_Progression.Value - JAU_Progression.Minimum) / (JAU_Progression.Maximum - JAU_Progression.Minimum)) * 100);
                     LIB_ProgressionValeur.Text = iPourcent.ToString("00") + " %";
                     break;
                 case JaugeExterne.TypeAffichage.FRACTION:
-                    LIB_ProgressionValeur.Text = (JAU_Progression.Value + " / " + JAU_Progression.Maximum);
+                    LIB_ProgressionValeur.Text = JAU_Progression.Value + " / " + JAU_Progression.Maximum;
                     break;
             }
 

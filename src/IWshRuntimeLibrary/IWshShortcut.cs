@@ -47,14 +47,14 @@ namespace IWshRuntimeLibrary
             get;
         }
 
-        [DispId(0x3e9)]
+        [DispId(1001)]
         string Description
         {
             [return: MarshalAs(UnmanagedType.BStr)]
-            [DispId(0x3e9), MethodImpl(MethodImplOptions.InternalCall)]
+            [DispId(1001), MethodImpl(MethodImplOptions.InternalCall)]
             get;
             [param: In, MarshalAs(UnmanagedType.BStr)]
-            [DispId(0x3e9), MethodImpl(MethodImplOptions.InternalCall)]
+            [DispId(1001), MethodImpl(MethodImplOptions.InternalCall)]
             set;
         }
     }
